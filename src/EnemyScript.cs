@@ -45,7 +45,7 @@ public class EnemyScript : MonoBehaviour {
 	private 	EnemyAnimationSpeedScript 			animation_speed;
 	
 	private 	GameObject 							tempHealthBar;
-	private 	healthBarScript 					healthbar;
+	private 	HealthBar3Scrip 					healthbar;
 	private 	GameObject 							show_damage;
 	private 	DamageGeneratorScript 				show_damage_script;
 	private 	StatsScript 						stats;
@@ -130,7 +130,7 @@ public class EnemyScript : MonoBehaviour {
 		
 		tempHealthBar = transform.FindChild("HealthBar2.0").gameObject;
 		
-		healthbar = tempHealthBar.GetComponent<healthBarScript>();
+		healthbar = tempHealthBar.GetComponent<HealthBar3Scrip>();
 		tempHealthBar.SetActive(false);
 		healthbar.attach = gameObject;
 		

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CritScript : MonoBehaviour {
+
+	public bool state_aff () {
+		return false;
+	}
+
+	public void change_state () {
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Referenced by EnemyScript; no member is called.
+/// </summary>
+public class DamageGeneratorScript : MonoBehaviour {
+}

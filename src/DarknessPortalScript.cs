@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DarknessPortalScript : MonoBehaviour {
+
+	public bool crit;
+
+	public void setReady () {
+	}
+}

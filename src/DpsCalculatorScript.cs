@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DpsCalculatorScript : MonoBehaviour {
+
+	public void damage (float value) {
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FireWallScript : MonoBehaviour {
+
+	public void setReady () {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MeteoriteScript : MonoBehaviour {
+
+	public float damage;
+}

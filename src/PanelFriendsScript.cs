@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PanelFriendsScript : MonoBehaviour {
+
+	public void refresh_score () {
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PrismeScript : MonoBehaviour {
+
+	public bool crit;
+
+	public void setReady () {
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Referenced by CharacterScript; no member is called.
+/// </summary>
+public class RotateBody : MonoBehaviour {
+}

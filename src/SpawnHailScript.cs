@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnHailScript : MonoBehaviour {
+
+	public bool crit;
+
+	public void launch () {
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnMeteorScript : MonoBehaviour {
+
+	public bool crit;
+
+	public void rain_fire () {
+	}
+}

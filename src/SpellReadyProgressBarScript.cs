@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Referenced by buttonSpellScript.load_bar; no member is called.
+/// </summary>
+public class SpellReadyProgressBarScript : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TowerScript : MonoBehaviour {
+
+	public void setReady () {
+	}
+}
