@@ -468,7 +468,9 @@ namespace UnityEngine
 				if (b != null) behaviours.Remove(b);
 				return;
 			}
-			if (go.activeInHierarchy) Deactivate(go);
+			bool was = go.activeInHierarchy;
+			go.destroyed = true;
+			if (was) Deactivate(go);
 			Dispose(go);
 			if (go.transform.parentTransform != null) go.transform.parentTransform.children.Remove(go.transform);
 		}
