@@ -90,7 +90,7 @@ static class Program
 			case "show":
 				foreach (GameObject go in Engine.all.ToArray())
 					foreach (UILabel label in go.GetComponents<UILabel>())
-						if (label.enabled && go.activeInHierarchy) Console.WriteLine(Path(go) + " = " + label.text);
+						if (label.enabled && go.activeInHierarchy && Drawn(go)) Console.WriteLine(Path(go) + " = " + label.text);
 				break;
 			case "inspect": Inspect(Locate(arg)); break;
 			case "load": Application.LoadLevel(arg); Engine.Step(); break;
@@ -136,6 +136,14 @@ static class Program
 		throw new Exception("no object " + path);
 	}
 
+	/// <summary>NGUI draws no widget whose nearest UIPanel is disabled.</summary>
+	static bool Drawn(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+			if (t.GetComponent<UIPanel>() != null) return t.GetComponent<UIPanel>().enabled;
+		return true;
+	}
+
 	static string Path(GameObject go)
 	{
 		return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
@@ -143,7 +151,7 @@ static class Program
 
 	static void Inspect(GameObject go)
 	{
-		Console.WriteLine(Path(go) + ": active " + go.activeSelf + " (in hierarchy " + go.activeInHierarchy + "), position " + go.transform.position + ", tag " + go.tag + ", layer " + go.layer);
+		Console.WriteLine(Path(go) + ": active " + go.activeSelf + " (in hierarchy " + go.activeInHierarchy + "), position " + go.transform.position + ", rotation " + go.transform.eulerAngles + ", tag " + go.tag + ", layer " + go.layer);
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			if (c is Transform) continue;

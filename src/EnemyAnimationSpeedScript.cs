@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds only a speed_animation value; its methods have empty bodies.
+/// On the enemy's body, beside its Animator: stop_anim freezes the animation, start_anim plays it
+/// again at speed_animation.
 /// </summary>
 public class EnemyAnimationSpeedScript : MonoBehaviour 
 {
@@ -14,10 +15,12 @@ public class EnemyAnimationSpeedScript : MonoBehaviour
 
 	public void start_anim()
 	{
+		GetComponent<Animator>().speed = speed_animation;
 	}
 
 	public void stop_anim()
 	{
+		GetComponent<Animator>().speed = 0;
 	}
 	
 	// Update is called once per frame

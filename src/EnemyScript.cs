@@ -247,7 +247,7 @@ public class EnemyScript : MonoBehaviour {
 		if(rand_target == 7)
 		target = GameObject.Find("Crystal_7");
 		else if(rand_target == 8)
-		target = GameObject.Find("Crystal_9");
+		target = GameObject.Find("Crystal_8");
 		else if(rand_target == 9)
 		target = GameObject.Find("Crystal_9");
 		else if(rand_target == 10)
@@ -411,6 +411,9 @@ public class EnemyScript : MonoBehaviour {
 					}
 				}
 			}
+			// Any other enemy takes a stone once it stands at its crystal.
+			else if(target.tag == "Manastone" && direction.magnitude <= 2)
+				back_to_portal();
 			
 			// Forward movement stops under stun, immobility, blocking, taunt and the torto shield.
 			// The sidesteps below still apply.
@@ -825,7 +828,7 @@ public class EnemyScript : MonoBehaviour {
 		if(value == StatsScript.Monsters.liano)
 		speed = speed*2;
 		
-		speed = speed*(1 - (settings.get_value_arcane(GameSettingsScript.arcane.mana_stone_slow_level))/100);
+		speed = speed*(1 - (settings.get_value_arcane(GameSettingsScript.arcane.mana_stone_slow_level))/100f);
 	}
 	
 	/// <summary>

@@ -83,6 +83,7 @@ public class MasterMenuScript : MonoBehaviour {
 	}
 	IEnumerator hide_decor(){
 		yield return new WaitForSeconds(0.6f);
+		decor.SetActive(false);
 	}
 	// Use this for initialization
 	void Start () {

@@ -275,7 +275,8 @@ public class PortalScript : MonoBehaviour {
 			StartCoroutine (spawnEnemySurvival());
 		}
 
-		if(nbr_mob <= 0){
+		// Nothing more once the round has ended (end_of_wave), won or lost.
+		if(nbr_mob <= 0 && !end_of_wave){
 			// Attente que tout les monstres est mort pour lancer la nouvelle vague
 
 			if(verif_end_wave() && !last_wave){
