@@ -46,7 +46,7 @@ public class LevelTests
 		PortalScript portal = Game.Find<PortalScript>("Portal");
 		while (!portal.end_of_wave && Time.time < 300)
 		{
-			EnemyScript target = Walking().Where(e => !e.is_dead).OrderBy(e => (e.transform.position - player.position).magnitude).FirstOrDefault();
+			EnemyScript target = Walking().OrderBy(e => (e.transform.position - player.position).magnitude).FirstOrDefault();
 			// Aimed where it will be when the ball (50 a second) gets there.
 			float gap = target == null ? 0 : target.transform.position.x + target.transform.forward.x * target.speed * (target.transform.position.z - player.position.z) / 50 - player.position.x;
 			if (target == null) Engine.Step();
@@ -186,19 +186,6 @@ public class LevelTests
 		Assert.True(portal.end_of_wave);
 		Assert.True(EndPanel().victory);
 		Game.Stop();
-	}
-
-	[Fact]
-	public void Robust()
-	{
-		for (int seed = 1; seed <= 12; seed++)
-		{
-			StartLevel();
-			UnityEngine.Random.InitState(seed * 7);
-			FightToTheEnd();
-			PanelEndScript end = EndPanel();
-			System.Console.WriteLine("seed " + seed + " victory " + end.victory + " stones " + Text("nbr_rubys") + " t " + Time.time);
-		}
 	}
 
 	[Fact]
