@@ -98,6 +98,7 @@ public class ItemGeneratorScript : MonoBehaviour {
     /// <summary>
     /// The slot must hold a gem string. An empty slot parses to a single field, so reading field
     /// [1] would throw. Field [1] is the quality (1-4) and decides how many extra pairs are read.
+    /// -1 (no slot) clears the equipment and reads nothing.
     /// </summary>
     public void equip(int last)
     {
@@ -105,12 +106,14 @@ public class ItemGeneratorScript : MonoBehaviour {
         PlayerPrefs.SetInt("rubys_equip", item_equip);
 
         //RAZ
-        int length = int.Parse(parse_arobase(player_items[item_equip])[1]);
-
         // Cleared first so bonuses from the previously equipped gem do not carry over to stats
         // this gem lacks.
         for (int i = 0; i < value_equip_item.Length; ++i)
             value_equip_item[i] = 0;
+
+        if (item_equip < 0)
+            return;
+        int length = int.Parse(parse_arobase(player_items[item_equip])[1]);
 
         // The element pairs always sit at fields 2/3 and 4/5. The names compared are the enum
         // names written by generate_rubys.

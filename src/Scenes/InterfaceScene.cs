@@ -43,6 +43,7 @@ public static class InterfaceScene {
 		settings.earthBall = Scenes.Prefab("earthBall", go);
 		settings.lightBall = Scenes.Prefab("lightBall", go);
 		settings.shadowBall = Scenes.Prefab("shadowBall", go);
+		SpellPrefabs.Build(settings, go);
 		settings.Combo = new GameObject[15];
 		// Blank until the ultimates are built: ButtonWScript.Start instantiates the pair's one.
 		for (int i = 0; i < settings.Combo.Length; i++)

@@ -24,6 +24,8 @@ public static partial class LevelScene {
 			Monster(go, "quicko", StatsScript.Monsters.quicko, 10, 7),
 			Monster(go, "velckro", StatsScript.Monsters.velckro, 6, 14)
 		};
+		Attack(go, portal.mobs[1], AttackScript.values.voodoo);
+		Attack(go, portal.mobs[3], AttackScript.values.velckro);
 		// spawn_wave sends monster i from point i, so the points cover max_monsters.
 		portal.spawn = new Transform[15];
 		for (int i = 0; i < portal.spawn.Length; i++) {

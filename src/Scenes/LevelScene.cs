@@ -16,13 +16,17 @@ public static partial class LevelScene {
 		Textures(Scenes.Make("__SpellsTexture2D", null).AddComponent<SpellsTexture2D>());
 		Scenes.Make("__Bonus", null).AddComponent<BonusScript>();
 		Scenes.Make("__music", null).AddComponent<AudioSource>().clip = new AudioClip();
+		if (GameObject.Find("__GameSettings").GetComponent<GameSettingsScript>().survival)
+			Survival();
 		Camera();
 		// The player before the buttons: buttonSpellScript.OnEnable reads CharacterScript.my_char.
 		GameObject player = Player();
 		Interface(player.transform.Find("arm").gameObject);
+		Spells(player);
 		GameObject hud = Hud();
 		GameObject end = EndPanel();
 		Portal(hud, end);
+		Pause(hud);
 		for (int i = 1; i <= 11; i++) {
 			GameObject crystal = Scenes.Make("Crystal_" + i, null);
 			crystal.tag = "Manastone";

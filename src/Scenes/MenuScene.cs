@@ -4,9 +4,10 @@ using UnityEngine;
 /// <summary>
 /// The menu's objects in the "interface" scene: MASTER_menu with its four panels (play, mode, wave,
 /// map) and the leave prompt, the decor, and on the wave panel the tabs with the panels they slide
-/// in: the character and stats, the spell schools, the spell tree and the arcanes.
+/// in: the character and stats, the spell schools, the spell tree, the arcanes and the shop panels
+/// (ShopScene.cs: the gem merchant, the in-app shop, the friends).
 /// </summary>
-public static class MenuScene {
+public static partial class MenuScene {
 	public static void Build() {
 		SpellsDescriptionScript spells_description = Scenes.Make("__SpellsDescription", null).AddComponent<SpellsDescriptionScript>();
 
@@ -60,6 +61,8 @@ public static class MenuScene {
 		Text("Label_rubys", wave, 7);
 		Value("rubys", wave, GameSettingsScript.values.ruby, GameSettingsScript.values.lvl);
 		Button("Button_start", wave, 3).AddComponent<ButtonStartScript>();
+		// The online ID that a level's AreaRankScript registers.
+		Scenes.Make("Label_ID", wave).AddComponent<UILabel>().gameObject.AddComponent<AffIDScript>();
 
 		// The panels slide between these two ends; one stands shown at a time.
 		Transform shown = Scenes.Make("panel_shown", wave).transform;
@@ -73,6 +76,9 @@ public static class MenuScene {
 		panels.Add(select);
 		panels.Add(PanelSpells(wave, spells_description));
 		panels.Add(upgrade);
+		panels.Add(PanelMerchant(wave));
+		panels.Add(PanelInApp(wave));
+		panels.Add(PanelFriends(wave));
 		foreach (GameObject panel in panels) {
 			TweenTransform tween = panel.AddComponent<TweenTransform>();
 			tween.from = hidden;
@@ -84,6 +90,9 @@ public static class MenuScene {
 		Tab("Button_player", wave, 12, player, panels);
 		Tab("Button_spells", wave, 13, select, panels);
 		Tab("Button_arcanes", wave, 14, upgrade, panels);
+		Tab("Button_merchant", wave, 46, panels[4], panels);
+		Tab("Button_shop", wave, 45, panels[5], panels);
+		Tab("Button_friends", wave, 42, panels[6], panels);
 	}
 
 	static void Tab(string name, GameObject parent, int text, GameObject panel, List<GameObject> panels) {

@@ -1,0 +1,184 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The menu's shop panels: the gem merchant, the in-app shop, the friends.</summary>
+public class ShopTests
+{
+	// Level 2 gems: quality 2 with power, quality 3 with critic and mana.
+	const string PowerGem = "2@2@fire@2@ice@3@power@4";
+	const string CriticGem = "2@3@light@1@shadow@2@critic@5@mana@7";
+
+	/// <summary>A profile past the tutorial with these saved ints and strings; the merchant sells PowerGem, CriticGem, then PowerGem.</summary>
+	static string Profile(string ints, string strings)
+	{
+		string prefs = Game.NewPrefs();
+		for (int i = 0; i < 8; i++) strings += ",\"merchants_items_" + i + "\":\"" + (i == 1 ? CriticGem : PowerGem) + "\"";
+		File.WriteAllText(prefs, "{\"ints\":{\"tuto\":1" + ints + "},\"strings\":{" + strings.TrimStart(',') + "}}");
+		return prefs;
+	}
+
+	/// <summary>Starts on that profile, goes to the wave panel in normal mode and opens that tab.</summary>
+	static void ToTab(string prefs, string tab)
+	{
+		Game.Start(prefs);
+		Press("Button_play");
+		Press("Button_normal");
+		Engine.Run(1);
+		Press(tab);
+		Engine.Run(1);
+	}
+
+	static void Press(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		go.SendMessage("OnPress", true);
+		Engine.Step();
+		go.SendMessage("OnPress", false);
+		Engine.Step();
+	}
+
+	/// <summary>What the scene's slot wiring does: the merchant or bag slot's number to the panel.</summary>
+	static void Select(string method, int slot)
+	{
+		GameObject.Find("Panel_merchant").SendMessage(method, slot);
+		Engine.Step();
+	}
+
+	static string Text(string path) { return Game.Find<UILabel>(path).text; }
+	static bool Shown(string path) { return GameObject.Find(path) != null; }
+	static GameSettingsScript Settings { get { return Game.Find<GameSettingsScript>("__GameSettings"); } }
+	static ItemGeneratorScript Items { get { return Game.Find<ItemGeneratorScript>("__Item_generator"); } }
+	static int Power { get { return Settings.get_value_player(GameSettingsScript.values.lvl_power); } }
+	static int Critical { get { return Settings.get_value_player(GameSettingsScript.values.lvl_critical); } }
+
+	[Fact]
+	public void TheMerchantShowsAGemBuysTwoSellsOneAndEquipsTheOther()
+	{
+		ToTab(Profile(",\"gold\":2000", ""), "Button_merchant");
+		Assert.Equal(0f, GameObject.Find("Panel_merchant").transform.position.x);
+		Assert.Equal("background_purple", Game.Find<UISlicedSprite>("merchant_1/Background_2").spriteName);
+		Assert.Equal("rubys_light_shadow", Game.Find<UISlicedSprite>("merchant_1/Button/Background").spriteName);
+		Select("show_from_merchant", 1);
+		Assert.Equal("+1 Light|+2 Shadow|+5 Critical|+7 Mana|", string.Join("|", Array.ConvertAll(new[] { 0, 1, 2, 3, 4 }, i => Text("select/stat_" + i))));
+		Assert.Equal(Color.magenta, Game.Find<UILabel>("select/stat_0").color);
+		Assert.Equal("478", Text("select/price"));
+		Assert.Equal("background_purple", Game.Find<UISprite>("select/Background_2").spriteName);
+		Press("Button_buy_gem");
+		Select("show_from_merchant", 0);
+		Assert.Equal("319", Text("select/price"));
+		Press("Button_buy_gem");
+		Assert.Equal(2000 - 478 - 319, Settings.player_gold);
+		Assert.False(Shown("select"));
+		Assert.Equal(new[] { CriticGem, PowerGem, "" }, Items.player_items_acces()[0..3]);
+		Assert.True(Shown("bag_1"));
+		Assert.False(Shown("bag_2"));
+
+		Select("show_from_player", 0);
+		Assert.False(Shown("Button_buy_gem"));
+		Assert.Equal("87", Text("select/price"));
+		Press("Button_sell");
+		Assert.Equal(2000 - 478 - 319 + 87, Settings.player_gold);
+		Assert.False(Shown("bag_0"));
+		Assert.Equal("", PlayerPrefs.GetString("player_items_0"));
+
+		Select("show_from_player", 1);
+		Assert.Equal("58", Text("select/price"));
+		Press("Button_equip");
+		Assert.Equal(1, PlayerPrefs.GetInt("rubys_equip"));
+		Assert.Equal(GameObject.Find("bag_1").transform.position, GameObject.Find("equip_icon").transform.position);
+		Assert.Equal(1 + 4, Power);
+		Assert.Equal(1, Critical);
+		Game.Stop();
+	}
+
+	[Fact]
+	public void AFullBagOrTooLittleGoldRefusesAPurchaseAndTakesNoGold()
+	{
+		string bag = "";
+		for (int i = 0; i < 8; i++) bag += ",\"player_items_" + i + "\":\"" + PowerGem + "\"";
+		ToTab(Profile(",\"gold\":1000", bag), "Button_merchant");
+		Select("show_from_merchant", 1);
+		Press("Button_buy_gem");
+		Assert.Equal(1000, Settings.player_gold);
+		Assert.True(Shown("select"));
+		Assert.False(Shown("Panel_merchant/give_me_time"));
+
+		Select("show_from_player", 3);
+		Press("Button_sell");
+		Select("show_from_merchant", 1);
+		Settings.player_gold = 477;
+		Press("Button_buy_gem");
+		Assert.Equal(477, Settings.player_gold);
+		Assert.Equal("", Items.player_items_acces()[3]);
+		Assert.True(Shown("Panel_merchant/give_me_time"));
+		Game.Stop();
+	}
+
+	[Fact]
+	public void TheSavedGemIsEquippedOnStartReachesPowerAndCriticalAndSellingItClearsThem()
+	{
+		string prefs = Profile(",\"rubys_equip\":2,\"lvl_power\":3", ",\"player_items_0\":\"" + PowerGem + "\",\"player_items_2\":\"" + CriticGem + "\"");
+		ToTab(prefs, "Button_merchant");
+		Assert.Equal(3, Power);
+		Assert.Equal(1 + 5, Critical);
+		Assert.True(Shown("equip_icon"));
+		Assert.Equal(GameObject.Find("bag_2").transform.position, GameObject.Find("equip_icon").transform.position);
+
+		Select("show_from_player", 2);
+		Press("Button_sell");
+		Assert.Equal(-1, Items.get_item_equip());
+		Assert.Equal(-1, PlayerPrefs.GetInt("rubys_equip"));
+		Assert.False(Shown("equip_icon"));
+		Assert.Equal(3, Power);
+		Assert.Equal(1, Critical);
+		Assert.Equal(0, Items.value_equip_item_acces()[8]);
+		Game.Stop();
+	}
+
+	[Fact]
+	public void AnInAppPurchaseGoesToTheBillingWhichAnswersUnpaid()
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			ToTab(Profile(",\"ruby\":7,\"gold\":50", ""), "Button_shop");
+			Press("Button_gems_200");
+		}
+		finally { Console.SetOut(console); }
+		Assert.Contains("Billing: loaded", log.ToString());
+		Assert.Contains("Billing: purchase of gems_200 asked: not paid, nothing granted", log.ToString());
+		Assert.Equal(7, Settings.player_ruby);
+		Assert.Equal(50, Settings.player_gold);
+		Game.Stop();
+	}
+
+	[Fact]
+	public void ADigitsOnlyFriendIdIsSavedAndListedAndOneWithALetterRefusedInRed()
+	{
+		string prefs = Profile("", "");
+		ToTab(prefs, "Button_friends");
+		foreach (string id in new[] { "12", "345" })
+		{
+			Game.Find<UIInput>("Input").text = id;
+			Press("Button_add");
+		}
+		Assert.Equal("12, 345", Text("Panel_friends/list"));
+		Assert.Equal("Friend added!", Text("event_info"));
+		Assert.Equal(Color.green, Game.Find<UILabel>("event_info").color);
+		Game.Find<UIInput>("Input").text = "12a";
+		Press("Button_add");
+		Assert.Equal("Invalid ID: digits only!", Text("event_info"));
+		Assert.Equal(Color.red, Game.Find<UILabel>("event_info").color);
+		Assert.Equal("12, 345", Text("Panel_friends/list"));
+		Game.Stop();
+
+		ToTab(prefs, "Button_friends");
+		Assert.Equal("12@345", PlayerPrefs.GetString("friends_list"));
+		Assert.Equal("12, 345", Text("Panel_friends/list"));
+		Game.Stop();
+	}
+}
