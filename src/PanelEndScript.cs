@@ -217,8 +217,8 @@ public class PanelEndScript : MonoBehaviour {
 		if(!victory){
 			if(settings.survival){
 				// Example: level 25 with level_survival 10 gives a divisor of 2. The divisor is
-				// never below 1.
-				int tmp = settings.player_level/level_survival;
+				// never below 1, and a round lost at difficulty 0 counts as difficulty 1.
+				int tmp = settings.player_level/System.Math.Max(level_survival, 1);
 				if(tmp <= 0){
 					tmp = 1;
 				}

@@ -17,7 +17,7 @@ public class SpellsDescriptionScript : MonoBehaviour {
 		"Special shot: its explosion is 30% wider.",
 		"Special shot: 30% more damage.",
 		"The burn lasts longer, with an extra tick on a monster above half life.",
-		"Against a monster above half life: 10% more damage, and its burn 20% more.",
+		"Against a monster above half life: its burn deals 20% more.",
 		"Critical hit: the burn hits all at once, 1 second later.",
 		"Critical hit: the burn deals 25% more.",
 		"Your fireballs explode 30% wider.",
@@ -37,7 +37,7 @@ public class SpellsDescriptionScript : MonoBehaviour {
 		"Your power rises by 3."
 	};
 	public string[] energy = {
-		"Electricity: balls that hit the monsters around and stun them.",
+		"Electricity: balls that hit the monsters around and stun the one they strike.",
 		"A kill stuns the monsters around it for 1 second.",
 		"A kill raises your critical chance by 10 for 3 seconds.",
 		"Special shot: its blast is 30% wider.",
@@ -55,15 +55,15 @@ public class SpellsDescriptionScript : MonoBehaviour {
 		"A kill gives you an earth shield, which halves a hit.",
 		"Special shot: the wall hits 25% harder.",
 		"Special shot: the wall is bigger.",
-		"Against a monster above half life: stuns last 0.6 seconds, and the wall stuns it for 1 second.",
-		"Against a monster above half life: more chance to stun it, and the wall pushes it further.",
+		"Against a monster above half life: stuns last 0.6 seconds.",
+		"Against a monster above half life: more chance to stun it.",
 		"Critical hit: 60% chance to stun.",
 		"Critical hit: the monsters around are drawn to a taunt.",
 		"Your earth balls hit 30% wider.",
 		"You cast 20% faster, and each earth shield you wear adds 10% damage."
 	};
 	public string[] light = {
-		"Light: balls that hit the monsters around and mark them: a marked monster takes extra damage from its next hit.",
+		"Light: balls that hit the monsters around and mark the one they strike: a marked monster takes extra damage from its next hit.",
 		"A kill marks the monsters around it.",
 		"A kill makes you move 50% faster for 3 seconds.",
 		"Special shot: its blast is 30% wider.",
@@ -76,7 +76,7 @@ public class SpellsDescriptionScript : MonoBehaviour {
 		"You move 30% faster."
 	};
 	public string[] shadow = {
-		"Shadow: balls that hit the monsters around and weaken them: they take more damage for 7 seconds.",
+		"Shadow: balls that hit the monsters around and weaken the one they strike: it takes more damage for 7 seconds.",
 		"A kill sets off a shadow explosion on the monsters around it, 3 seconds later.",
 		"A kill raises your power by 1 for 3 seconds.",
 		"Special shot: its blast is 30% wider.",

@@ -8,6 +8,10 @@ using Xunit;
 /// <summary>Starts the game as the player does: a fresh engine, a prefs file, the scenes by name, "interface" first.</summary>
 static class Game
 {
+	/// <summary>No test's request leaves this machine: only a test that starts a loopback server sets http_proxy.</summary>
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void NoProxy() { Environment.SetEnvironmentVariable("http_proxy", null); }
+
 	public static string NewPrefs() { return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json"); }
 
 	public static void Start(string prefs)

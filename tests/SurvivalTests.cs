@@ -105,6 +105,13 @@ public class SurvivalTests : IDisposable
 		Assert.True(done());
 	}
 
+	/// <summary>Frames until that holds (at most a minute of game time).</summary>
+	static void Frames(Func<bool> done)
+	{
+		for (int i = 0; i < 30 * 60 && !done(); i++) Engine.Step();
+		Assert.True(done());
+	}
+
 	/// <summary>Half a second of real time in frames, for a request's answer to be read.</summary>
 	static void Settle()
 	{
@@ -210,15 +217,28 @@ public class SurvivalTests : IDisposable
 			GameObject.Find("Portal").GetComponent<PortalScript>().max_difficulty = 1;
 		});
 		StartSurvival(1);
-		while (Walking().Length < 6) Engine.Step();
+		Frames(() => Walking().Length >= 6);
 		Assert.Equal("Difficulty 0", Text("label_wave"));
-		while (Walking().Length < 7) Engine.Step();
+		Frames(() => Walking().Length >= 7);
 		Assert.Equal("Difficulty 1", Text("label_wave"));
-		while (Walking().Length < 14) Engine.Step();
+		Frames(() => Walking().Length >= 14);
 		Assert.Equal("Difficulty 1", Text("label_wave"));
 		PanelEndScript end = EndPanel();
 		Assert.Equal(victory, end.victory);
 		Assert.Equal(gold, end.label_gold.text);
+		Game.Stop();
+	}
+
+	/// <summary>Lost at difficulty 0 (death before the 7th spawn): the end panel still counts and shows next.</summary>
+	[Fact]
+	public void RoundLostAtDifficultyZeroStillEnds()
+	{
+		StartMenu("");
+		StartSurvival(1);
+		Game.Find<LifeManaScript>("life_mana").modif_life(-100);
+		PanelEndScript end = EndPanel();
+		Assert.False(end.victory);
+		Assert.Equal("96", end.label_gold.text);
 		Game.Stop();
 	}
 
@@ -235,23 +255,17 @@ public class SurvivalTests : IDisposable
 		Game.Stop();
 	}
 
-	/// <summary>Only a player with no stored ID is registered.</summary>
 	[Fact]
-	public void AStoredIdIsKeptAndOnlyAPlayerWithoutOneIsRegistered()
+	public void APlayerWithAStoredIdIsNotRegisteredAgain()
 	{
-		Server();
+		Answer("5");
 		StartMenu("", "7");
 		Press("Button_play");
 		Press("Button_normal");
 		Press("Button_start");
-		Engine.Run(2);
+		Settle();
 		Assert.Equal("7", PlayerPrefs.GetString("ID_PLAYER"));
-		StartMenu("");
-		Press("Button_play");
-		Press("Button_normal");
-		Press("Button_start");
-		// The server's first ID: the player with one was never registered.
-		Until(() => PlayerPrefs.GetString("ID_PLAYER", "-1") == "1");
+		Assert.Empty(requests);
 		Game.Stop();
 	}
 

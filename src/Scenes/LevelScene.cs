@@ -27,6 +27,7 @@ public static partial class LevelScene {
 		GameObject end = EndPanel();
 		Portal(hud, end);
 		Pause(hud);
+		Boss(player);
 		for (int i = 1; i <= 11; i++) {
 			GameObject crystal = Scenes.Make("Crystal_" + i, null);
 			crystal.tag = "Manastone";

@@ -12,6 +12,7 @@ public static partial class LevelScene {
 		shield.shield_earth.AddComponent<RotateAroundScript>();
 
 		GameObject bow = Scenes.Make("Bow", player.transform.Find("arm").gameObject);
+		bow.transform.localPosition = Vector3.zero;
 		GenerateArrowScript arrows = bow.AddComponent<GenerateArrowScript>();
 		arrows.arrow = Scenes.Prefab("arrow", bow);
 		arrows.arrow.AddComponent<MeshRenderer>();

@@ -346,7 +346,7 @@ namespace UnityEngine
 			if (endOfFrame || co.yieldedFrame >= frameCount) return false;
 			if (w is WaitForSeconds) return Time.time >= co.resumeAt;
 			if (w is Coroutine) return ((Coroutine)w).done;
-			if (w is WWW) return ((WWW)w).isDone;
+			if (w is WWW) ((WWW)w).Finish();
 			return true;
 		}
 

@@ -253,17 +253,20 @@ namespace UnityEngine
 		public bool HitTest(Vector3 screenPosition) { return enabled && gameObject.activeInHierarchy && GetScreenRect().Contains(screenPosition); }
 	}
 
-	/// <summary>An HTTP GET started at once through the http_proxy setting; with none set it fails at once.</summary>
+	/// <summary>An HTTP GET started at once through the http_proxy setting; with none set it fails at once.
+	/// A coroutine that waits for it resumes on the next frame, which waits for the answer (a frame as long
+	/// as the download), so game time does not run ahead of the network.</summary>
 	public class WWW
 	{
 		volatile bool done;
 		string body, failure;
+		System.Threading.Tasks.Task request;
 
 		public WWW(string url)
 		{
-			string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+			string proxy = Environment.GetEnvironmentVariable("http_proxy");
 			if (string.IsNullOrEmpty(proxy)) { failure = "No proxy configured: the network is not reachable"; done = true; return; }
-			System.Threading.Tasks.Task.Run(async () =>
+			request = System.Threading.Tasks.Task.Run(async () =>
 			{
 				try
 				{
@@ -281,6 +284,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return done; } }
+		internal void Finish() { if (request != null) request.Wait(); }
 		public string text { get { return done ? body ?? "" : ""; } }
 		public string error { get { return done ? failure : null; } }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
