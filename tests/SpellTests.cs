@@ -128,8 +128,9 @@ public class SpellTests
 		Assert.Single(Active<FireBallScript>());
 		Touch("ButtonB", false, 6);
 		Assert.Empty(Active<IceBallScript>());
+		// A touch that stays on the button casts a plain ball, not the special.
 		Touch("ButtonB", false, 6);
-		Assert.Single(Active<IceBallScript>());
+		Assert.False(Active<IceBallScript>().Single().special);
 		Game.Stop();
 	}
 

@@ -19,14 +19,6 @@ public static partial class LevelScene {
 		area.AddComponent<AvailableFireScript>();
 
 		GameObject player = GameObject.Find("Player");
-		// check_shield halves a hit while an earth shield is up; the shields come from the rock
-		// spells, whose builder may have given the player its ShieldScript already.
-		if (player.GetComponent<ShieldScript>() == null) {
-			ShieldScript shield = player.AddComponent<ShieldScript>();
-			shield.shield_earth = Scenes.Prefab("shield_earth", player);
-			shield.shield_earth.AddComponent<MeshRenderer>();
-			shield.shield_earth.AddComponent<RotateAroundScript>();
-		}
 		LifeCharScript life = player.AddComponent<LifeCharScript>();
 		life.spraf_sprite = Sprite("spraf", hud);
 		life.spraf_scale = Pop(life.spraf_sprite.gameObject);
