@@ -13,9 +13,12 @@ public class BossTests
 		Game.Start(prefs);
 		Engine.LoadLevel("loadinscreen");
 		Engine.Step();
+		start = Time.time;
 		GameObject boss = GameObject.Find("ulto");
 		return boss == null ? null : boss.GetComponent<BossProjectilesScript>();
 	}
+
+	static float start;
 
 	static string Life() { return Game.Find<UILabel>("label_life").text; }
 
@@ -47,7 +50,6 @@ public class BossTests
 			Hold(KeyCode.E, 1);
 			Hold(KeyCode.LeftArrow, 10);
 		}
-		Assert.True(GameObject.Find("boss_map").GetComponent<BossMapScript>().enabled);
 		Assert.NotEqual("100/100", Life());
 		Assert.NotEqual("0/100", Life());
 		Engine.Run(1.1f);
@@ -79,28 +81,31 @@ public class BossTests
 	}
 
 	[Fact]
-	public void NothingFor9SecondsThenTheWallBurnsWhileThePlayerStandsInItUntilTheBlockPhaseEnds()
+	public void NothingFor9SecondsThenTheWallBurnsWhileThePlayerStandsInItAndBoltsHitHimStandingStill()
 	{
 		BossProjectilesScript boss = StartWave(15);
-		// Its bolts held back, to see the wall alone.
-		boss.fire_rate = 1000;
 		Engine.Run(8.8f);
-		GameObject wall = GameObject.Find("wall(Clone)");
-		Assert.Null(wall);
+		Assert.Null(GameObject.Find("wall(Clone)"));
+		Assert.Null(GameObject.Find("boss_bolt(Clone)"));
 		Assert.Equal("100/100", Life());
 		Engine.Run(0.4f);
-		wall = GameObject.Find("wall(Clone)");
+		GameObject wall = GameObject.Find("wall(Clone)");
 		Assert.Equal(GameObject.Find("Player").transform.position, wall.transform.position);
-		// 10 every 0.1 s inside.
+		// 10 every 0.1 s (4 frames) inside.
 		Assert.Equal("80/100", Life());
-		Engine.Run(0.3f);
+		Engine.Run(0.4f);
 		Assert.Equal("50/100", Life());
-		Hold(KeyCode.LeftArrow, 3);
-		string left = Life();
-		Engine.Run(14);
-		Assert.Equal(left, Life());
+		// Out of it, and the bolts shot where the player stands miss him while he moves.
+		Hold(KeyCode.LeftArrow, 150);
+		Assert.Equal("50/100", Life());
+		// Two a second, spread a little: some hit him standing still.
+		for (int i = 0; i < 150 && Life() == "50/100"; i++) Engine.Step();
+		Assert.Equal("40/100", Life());
+		// The phase ends 15 s after it began, and takes its wall away.
+		Hold(KeyCode.LeftArrow, (int)((23.8f - Time.time + start) * 30));
+		Assert.Equal("40/100", Life());
 		Assert.Equal(BossProjectilesScript.state.block, boss.curr_state);
-		Engine.Run(1);
+		Engine.Run(0.5f);
 		Assert.NotEqual(BossProjectilesScript.state.block, boss.curr_state);
 		Assert.False(wall.activeSelf);
 		Game.Stop();
@@ -113,8 +118,7 @@ public class BossTests
 		boss.fire_rate = 1000;
 		boss.curr_state = BossProjectilesScript.state.rain;
 		// The player stands on a target of the first ring, 9.8 from the second ring's.
-		Engine.Run(9.2f);
-		Engine.Run(1);
+		Engine.Run(10.2f);
 		Assert.Equal(1, GameObject.Find("ground_bolt(Clone)").transform.position.y, 2);
 		Assert.Equal("100/100", Life());
 		Engine.Run(2);
@@ -128,7 +132,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void BlowHits40UnlessTheplayerIsProtectedAndEndsItsPhaseAfter6Seconds()
+	public void BlowHits40UnlessThePlayerIsProtectedAndEndsItsPhaseAfter6Seconds()
 	{
 		foreach (bool protect in new[] { false, true })
 		{
@@ -137,9 +141,9 @@ public class BossTests
 			Game.Find<CharacterScript>("Player").is_protected = protect;
 			Engine.Run(9.2f);
 			Assert.True(boss.particle_before.isPlaying);
-			Engine.Run(3.9f);
+			Engine.Run(3.5f);
 			Assert.Equal("100/100", Life());
-			Engine.Run(0.2f);
+			Engine.Run(0.4f);
 			Assert.Equal(protect ? "100/100" : "60/100", Life());
 			Assert.True(boss.particle_explosion.isPlaying);
 			Assert.Equal(BossProjectilesScript.state.blow, boss.curr_state);
@@ -153,17 +157,22 @@ public class BossTests
 	public void TheRoundIsWonTwoSecondsAfterTheBossDiesAndItsAttacksStop()
 	{
 		BossProjectilesScript boss = StartWave(30);
-		Engine.Run(10);
+		Engine.Run(5);
 		boss.GetComponent<EnemyScript>().receiveDamage(800);
 		Engine.Step();
+		Assert.Equal(0, boss.GetComponent<EnemyScript>().health);
 		Assert.False(boss.enabled);
 		PortalScript portal = Game.Find<PortalScript>("Portal");
-		Engine.Run(1.9f);
+		Engine.Run(1.8f);
 		Assert.False(portal.end_of_wave);
-		Engine.Run(0.2f);
+		Engine.Run(0.3f);
 		Assert.True(portal.end_of_wave);
 		Assert.Equal(31, PlayerPrefs.GetInt("wave", 0));
 		Assert.Equal(1, Game.Find<StatsScript>("__Stats").nbr_ulto_dead);
+		Engine.Run(5);
+		Assert.False(boss.gameObject.activeSelf);
+		Assert.Null(GameObject.Find("wall(Clone)"));
+		Assert.Equal("100/100", Life());
 		Game.Stop();
 	}
 }

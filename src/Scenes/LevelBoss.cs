@@ -34,7 +34,7 @@ public static partial class LevelScene {
 		// Shown in BossProjectilesScript's mana_circle state only, which no phase goes to.
 		circle.AddComponent<MeshRenderer>().enabled = false;
 
-		// Out of the holder's prefabs: the boss stands in the scene.
+		// A monster like the portal's, taken out of the holder's prefabs: the boss stands in the scene.
 		GameObject boss = Monster(map, "ulto", StatsScript.Monsters.ulto, 0, 400);
 		boss.transform.parent = null;
 		boss.transform.position = centre;
@@ -75,14 +75,15 @@ public static partial class LevelScene {
 		ground.bolt = Scenes.Make("bolt", attacks.explosion_prefab).AddComponent<MeshRenderer>();
 		ground.explosion_particles = Scenes.Make("explosion_particles", attacks.explosion_prefab).AddComponent<ParticleSystem>();
 		ground.explosion_ae = Scenes.Make("explosion_ae", attacks.explosion_prefab).AddComponent<ParticleSystem>();
-		// 16 targets each on the player's circle, the second ring between the first one's; 7 below
-		// the ground, so that a bolt's top (8 above its target) is at the player's height.
-		attacks.around_target_1 = Scenes.Make("around_target_1", null);
-		attacks.around_target_2 = Scenes.Make("around_target_2", null);
+		// Each ring: its centre under the boss and 16 targets on the player's circle, the second
+		// ring's between the first one's; 7 below the ground, so that a bolt's top (8 above its
+		// target) is at the player's height.
+		attacks.around_target_1 = Scenes.Make("around_target_1", map);
+		attacks.around_target_2 = Scenes.Make("around_target_2", map);
 		for (int i = 0; i < 32; i++) {
 			float angle = i * Mathf.PI / 16;
 			GameObject ring = i % 2 == 0 ? attacks.around_target_1 : attacks.around_target_2;
-			ring.transform.position = centre + new Vector3(0, -7, 0);
+			ring.transform.localPosition = new Vector3(0, -7, 0);
 			Scenes.Make("target_" + i / 2, ring).transform.position = centre + new Vector3(50 * Mathf.Sin(angle), -7, -50 * Mathf.Cos(angle));
 		}
 
