@@ -90,19 +90,19 @@ public class SpellsDescriptionScript : MonoBehaviour {
 	};
 	public string[] ulti = {
 		"Fire + Ice: a huge ball of fire and ice rolls through the monsters.",
-		"Fire + Electricity: a wall of fire burns the monsters that cross it.",
+		"Fire + Electricity: a wall of fire burns and stuns the monsters that cross it.",
 		"Fire + Earth: a rain of meteors falls on the monsters.",
-		"Fire + Light: a beam of burning light pierces the monsters in its way.",
-		"Fire + Shadow: a portal of darkness opens and burns the monsters around it.",
+		"Fire + Light: a beam of burning light pierces the monsters in its way and marks them.",
+		"Fire + Shadow: a portal of darkness opens, burning and weakening the monsters around it.",
 		"Electricity + Ice: a storm of hail falls on the monsters, hitting and freezing them.",
 		"Earth + Ice: a giant snowball rolls forward, hitting and freezing the monsters.",
-		"Light + Ice: a prism of ice throws rays of light at the monsters around it.",
-		"Shadow + Ice: a shadow monster attacks and freezes the monsters.",
-		"Electricity + Earth: a trap draws the monsters to it and shocks them.",
-		"Electricity + Light: a tempest of lightning strikes the monsters.",
+		"Light + Ice: a prism of ice throws rays of light at the monsters around it, freezing and marking them.",
+		"Shadow + Ice: a shadow monster attacks, freezes and weakens the monsters.",
+		"Electricity + Earth: a trap holds the monsters around it, facing it, and shocks them.",
+		"Electricity + Light: a tempest of lightning strikes and stuns the monsters.",
 		"Electricity + Shadow: a blast of dark energy stuns and weakens the monsters.",
 		"Earth + Light: a portal of light sends the monsters back to their portal.",
-		"Earth + Shadow: a dark tower shoots at the monsters around it.",
+		"Earth + Shadow: a dark tower shoots at the monsters around it, weakening them.",
 		"Light + Shadow: a vortex of light and shadow pulls the monsters in and hurts them."
 	};
 

@@ -284,6 +284,7 @@ public class TutorialScript : MonoBehaviour {
 
 	void Update () {
 		if(can_meteor){
+			StartCoroutine(call_meteor());
 		}
 		// Each check only applies during its own step, so a spider dying early does not advance a
 		// later step.

@@ -44,9 +44,6 @@ public static class InterfaceScene {
 		settings.lightBall = Scenes.Prefab("lightBall", go);
 		settings.shadowBall = Scenes.Prefab("shadowBall", go);
 		SpellPrefabs.Build(settings, go);
-		settings.Combo = new GameObject[15];
-		// Blank until the ultimates are built: ButtonWScript.Start instantiates the pair's one.
-		for (int i = 0; i < settings.Combo.Length; i++)
-			settings.Combo[i] = Scenes.Prefab("combo_" + i, go);
+		UltimatePrefabs.Build(settings, go);
 	}
 }

@@ -28,6 +28,7 @@ public static partial class LevelScene {
 		Portal(hud, end);
 		Pause(hud);
 		Boss(player);
+		Tutorial();
 		for (int i = 1; i <= 11; i++) {
 			GameObject crystal = Scenes.Make("Crystal_" + i, null);
 			crystal.tag = "Manastone";

@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics as the scripts use it: colliders (sphere, box, capsule, character
 // controller), rigidbodies as flags, OverlapSphere and Linecast with layer masks, and each frame's
-// trigger and collision enter/exit messages. Nothing falls or pushes: objects move by their scripts.
+// trigger and collision enter/exit messages. Nothing pushes: objects move by their scripts; a body
+// with gravity falls to the ground, height 0 (the levels' terrain, which the scenes don't build).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +16,7 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public float drag;
 		public RigidbodyConstraints constraints;
+		internal float fall;
 	}
 
 	public abstract class Collider : Component
@@ -218,6 +220,8 @@ namespace UnityEngine
 			return hitInfo.collider != null;
 		}
 
+		static bool Body(Collider c) { return c.attachedRigidbody != null || c is CharacterController; }
+
 		static bool Moves(Collider c)
 		{
 			Rigidbody r = c.attachedRigidbody;
@@ -227,6 +231,7 @@ namespace UnityEngine
 		/// <summary>One frame's contacts: enter messages for new pairs, exit messages for pairs that came apart.</summary>
 		internal static void Simulate()
 		{
+			Fall();
 			Collider[] all = Colliders(~0).ToArray();
 			var now = new Dictionary<(Collider, Collider), bool>();
 			for (int i = 0; i < all.Length; i++)
@@ -236,6 +241,8 @@ namespace UnityEngine
 					if (a.gameObject == b.gameObject) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !Moves(a) && !Moves(b)) continue;
+					// As in Unity, two colliders with neither a Rigidbody nor a CharacterController get no trigger messages.
+					if (trigger && !Body(a) && !Body(b)) continue;
 					if (Gap(a, b) <= 0) now[(a, b)] = trigger;
 				}
 			var before = touching;
@@ -244,6 +251,20 @@ namespace UnityEngine
 				if (!before.ContainsKey(pair.Key)) Send(pair.Key.Item1, pair.Key.Item2, pair.Value, true);
 			foreach (var pair in before)
 				if (!now.ContainsKey(pair.Key) && Live(pair.Key.Item1) && Live(pair.Key.Item2)) Send(pair.Key.Item1, pair.Key.Item2, pair.Value, false);
+		}
+
+		/// <summary>Gravity: an active non-kinematic Rigidbody with useGravity, free in y, falls (drag slows it) while above the ground.</summary>
+		static void Fall()
+		{
+			foreach (GameObject go in Engine.objects.ToArray())
+			{
+				Rigidbody r = go.activeInHierarchy ? go.GetComponent<Rigidbody>() : null;
+				if (r == null) continue;
+				Vector3 p = go.transform.position;
+				if (r.isKinematic || !r.useGravity || (r.constraints & RigidbodyConstraints.FreezePositionY) != 0 || p.y <= 0) { r.fall = 0; continue; }
+				r.fall = (r.fall + 9.81f * Time.deltaTime) * Math.Max(0, 1 - r.drag * Time.deltaTime);
+				go.transform.position = new Vector3(p.x, Math.Max(0, p.y - r.fall * Time.deltaTime), p.z);
+			}
 		}
 
 		static void Send(Collider a, Collider b, bool trigger, bool enter)
