@@ -70,7 +70,7 @@ public static partial class LevelScene {
 			end.perso[i].SetActive(false);
 		}
 		end.level_up_particles = Scenes.Prefab("level_up_particles", go);
-		end.level_up_particles.AddComponent<ParticleSystem>().playOnAwake = true;
+		end.level_up_particles.AddComponent<ParticleSystem>();
 		end.button_next = Scenes.Make("button_next", go);
 		end.button_next.AddComponent<ButtonNextPanelEndScript>();
 		end.button_next.SetActive(false);

@@ -71,7 +71,6 @@ namespace UnityEngine
 		{
 			get { return activeFlag && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool CompareTag(string t) { return tagName == t; }
 
 		public void SetActive(bool value)
 		{
@@ -146,7 +145,6 @@ namespace UnityEngine
 		/// <summary>The first active object of that name in creation order; "a/b" walks a path of names.</summary>
 		public static GameObject Find(string name) { return Engine.Find(name); }
 		public static GameObject FindWithTag(string tag) { return Engine.FindWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return Engine.FindWithTag(tag); }
 	}
 
 	public class Component : Object
@@ -157,7 +155,6 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public bool CompareTag(string t) { return owner.tag == t; }
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return owner.GetComponent(t); }
@@ -178,7 +175,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return owner.GetComponent<Rigidbody>(); } }
 		public GUITexture guiTexture { get { return owner.GetComponent<GUITexture>(); } }
 		public Animation animation { get { return owner.GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return owner.GetComponent<ParticleSystem>(); } }
 	}
 
 	public class Behaviour : Component
@@ -254,8 +250,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
@@ -270,7 +264,6 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }

@@ -96,7 +96,6 @@ namespace UnityEngine
 		public float height = 2;
 		protected override float halfLength { get { return height / 2; } }
 		protected override float localRadius { get { return radius; } }
-		public bool isGrounded { get { return true; } }
 		/// <summary>Moves the transform by the given offset (no obstacles stop it here).</summary>
 		public void Move(Vector3 motion) { transform.position += motion; }
 	}
