@@ -29,4 +29,15 @@ public static class Scenes {
 		}
 		return Make(name, store.gameObject);
 	}
+
+	/// <summary>A blank placeholder body: a renderer and, with a radius, a trigger sphere.</summary>
+	public static GameObject Prop(GameObject go, float radius) {
+		go.AddComponent<MeshRenderer>();
+		if (radius > 0) {
+			SphereCollider sphere = go.AddComponent<SphereCollider>();
+			sphere.isTrigger = true;
+			sphere.radius = radius;
+		}
+		return go;
+	}
 }

@@ -14,9 +14,9 @@ public static class SpellPrefabs {
 		Scenes.Make("Particles2", explosion).AddComponent<ParticleSystem>();
 		IceBallExplosionScript ice = explosion.AddComponent<IceBallExplosionScript>();
 		ice.frost_duration = 2;
-		ice.frost_area = Prop(Scenes.Prefab("frost_area", holder), 3);
+		ice.frost_area = Scenes.Prop(Scenes.Prefab("frost_area", holder), 3);
 		ice.frost_area.AddComponent<FrostAreaScript>();
-		ice.IceCube = Prop(Scenes.Prefab("ice_cube", holder), 1);
+		ice.IceCube = Scenes.Prop(Scenes.Prefab("ice_cube", holder), 1);
 		ice.IceCube.AddComponent<IceCubeScript>();
 		settings.iceBall.AddComponent<IceBallScript>().explosion = explosion;
 
@@ -30,7 +30,7 @@ public static class SpellPrefabs {
 		rock.clip_hit = new AudioClip[] { new AudioClip(), new AudioClip() };
 		// Every pooled ball builds its own special wall.
 		rock.original = true;
-		rock.wall = Prop(Scenes.Prefab("small_wall", holder), 2);
+		rock.wall = Scenes.Prop(Scenes.Prefab("small_wall", holder), 2);
 		rock.wall.AddComponent<SmallWallScript>();
 		rock.small_taunt = Scenes.Prefab("small_taunt", holder);
 		rock.small_taunt.AddComponent<TrapScript>();
@@ -59,14 +59,5 @@ public static class SpellPrefabs {
 		Scenes.Make("Trail", ball).AddComponent<TrailRenderer>();
 		Scenes.Make("particles_explosion", ball).AddComponent<ParticleSystem>();
 		return ball;
-	}
-
-	/// <summary>A shown trigger sphere of that radius, as the walls and frost effects are.</summary>
-	static GameObject Prop(GameObject go, float radius) {
-		go.AddComponent<MeshRenderer>();
-		SphereCollider sphere = go.AddComponent<SphereCollider>();
-		sphere.isTrigger = true;
-		sphere.radius = radius;
-		return go;
 	}
 }
