@@ -26,6 +26,27 @@ static class Game
 
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
+	/// <summary>NGUI's press, as the player's `press`: OnPress(true), a frame, OnPress(false), a frame.</summary>
+	public static void Press(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Engine.Step();
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		Engine.Step();
+	}
+
+	/// <summary>A key held for that many frames, then released for one, as the player's `key` and `hold`.</summary>
+	public static void Key(KeyCode key, int frames = 1)
+	{
+		Input.hostKeys.Add(key);
+		for (int i = 0; i < frames; i++) Engine.Step();
+		Input.hostKeys.Remove(key);
+		Engine.Step();
+	}
+
+	public static string Text(string name) { return Find<UILabel>(name).text; }
+
 	/// <summary>Ends the run: the prefs are written as at quit, and no script threw.</summary>
 	public static void Stop()
 	{

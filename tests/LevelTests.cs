@@ -17,8 +17,6 @@ public class LevelTests
 		return Game.Find<GameSettingsScript>("__GameSettings");
 	}
 
-	static string Text(string name) { return Game.Find<UILabel>(name).text; }
-
 	static EnemyScript[] Walking()
 	{
 		return Engine.all.Where(o => o.activeInHierarchy && o.tag == "Enemy").Select(o => o.GetComponent<EnemyScript>()).ToArray();
@@ -29,14 +27,6 @@ public class LevelTests
 		for (int i = 0; i < 30 * 60; i++, Engine.Step())
 			foreach (EnemyScript enemy in Walking()) if (test(enemy)) return enemy;
 		return null;
-	}
-
-	static void Key(KeyCode key, int frames)
-	{
-		Input.hostKeys.Add(key);
-		for (int i = 0; i < frames; i++) Engine.Step();
-		Input.hostKeys.Remove(key);
-		Engine.Step();
 	}
 
 	/// <summary>As a player would: steps to the line of the nearest monster with the arrows and casts with E, until the round ends.</summary>
@@ -50,9 +40,9 @@ public class LevelTests
 			// Aimed where it will be when the ball (50 a second) gets there.
 			float gap = target == null ? 0 : target.transform.position.x + target.transform.forward.x * target.speed * (target.transform.position.z - player.position.z) / 50 - player.position.x;
 			if (target == null) Engine.Step();
-			else if (gap < -0.7f) Key(KeyCode.LeftArrow, 1);
-			else if (gap > 0.7f) Key(KeyCode.RightArrow, 1);
-			else Key(KeyCode.E, 1);
+			else if (gap < -0.7f) Game.Key(KeyCode.LeftArrow, 1);
+			else if (gap > 0.7f) Game.Key(KeyCode.RightArrow, 1);
+			else Game.Key(KeyCode.E, 1);
 		}
 	}
 
@@ -70,15 +60,15 @@ public class LevelTests
 	{
 		GameSettingsScript settings = StartLevel();
 		int stones = settings.get_value_arcane(GameSettingsScript.arcane.mana_stone_q_level);
-		Assert.Equal("" + stones, Text("nbr_rubys"));
+		Assert.Equal("" + stones, Game.Text("nbr_rubys"));
 		// 5 single spawns and 1.4 per level, the first one sent.
-		Assert.Equal("5/6", Text("label_wave"));
+		Assert.Equal("5/6", Game.Text("label_wave"));
 		EnemyScript carrier = WaitFor(e => e.rubys_ready && e.value != StatsScript.Monsters.vaudo);
 		Assert.True(carrier.transform.Find("manastone").gameObject.activeSelf);
 		Assert.Equal(carrier.spawn.gameObject, carrier.target);
 		Assert.InRange(carrier.transform.position.z, 30, 40);
 		while (carrier.gameObject.activeSelf) Engine.Step();
-		Assert.Equal("" + (stones - 1), Text("nbr_rubys"));
+		Assert.Equal("" + (stones - 1), Game.Text("nbr_rubys"));
 		// Any of the eleven crystals may be a monster's target.
 		var targets = new System.Collections.Generic.HashSet<string>();
 		for (int i = 0; i < 300; i++)
@@ -90,8 +80,8 @@ public class LevelTests
 
 		PortalScript portal = Game.Find<PortalScript>("Portal");
 		while (!portal.end_of_wave) Engine.Step();
-		Assert.Equal("0", Text("nbr_rubys"));
-		Assert.Equal("0/6", Text("label_wave"));
+		Assert.Equal("0", Game.Text("nbr_rubys"));
+		Assert.Equal("0/6", Game.Text("label_wave"));
 		PanelEndScript end = EndPanel();
 		Assert.False(end.victory);
 		Assert.True(end.sprite_defeat.enabled);
@@ -105,7 +95,7 @@ public class LevelTests
 		foreach (int wave in new[] { 2, 3 })
 		{
 			StartLevel(",\"wave\":" + wave);
-			Assert.Equal(wave == 2 ? "dirko" : "vaudo", Text("meet_name"));
+			Assert.Equal(wave == 2 ? "dirko" : "vaudo", Game.Text("meet_name"));
 			Engine.Run(4.8f);
 			Assert.Empty(Walking());
 			Assert.NotNull(GameObject.Find("meet"));
@@ -147,7 +137,7 @@ public class LevelTests
 		// The arcane slows carriers by its percentage.
 		Assert.Equal(carrier.save_speed * (1 - settings.get_value_arcane(GameSettingsScript.arcane.mana_stone_slow_level) / 100f), carrier.speed, 3);
 		Assert.True(carrier.speed < carrier.save_speed);
-		string stones = Text("nbr_rubys");
+		string stones = Game.Text("nbr_rubys");
 		Vector3 fell = carrier.transform.Find("manastone").position;
 		carrier.SendMessage("receiveDamage", 1000f);
 		Assert.True(carrier.is_dead);
@@ -161,7 +151,7 @@ public class LevelTests
 		Engine.Run(3);
 		Assert.False(stone.activeSelf);
 		Assert.False(carrier.gameObject.activeSelf);
-		Assert.Equal(stones, Text("nbr_rubys"));
+		Assert.Equal(stones, Game.Text("nbr_rubys"));
 		Game.Stop();
 	}
 
@@ -200,13 +190,13 @@ public class LevelTests
 		Assert.True(stats.nbr_monsters_dead >= 20 - 4);
 		Assert.True(stats.nbr_spell >= stats.nbr_monsters_dead / 3);
 		Assert.Equal(2, settings.player_wave);
-		Assert.Equal("" + end.gold, Text("label_gold"));
+		Assert.Equal("" + end.gold, Game.Text("label_gold"));
 		Assert.Equal(end.gold, settings.player_gold);
 		Assert.Equal(end.xp, settings.player_curr_exp);
-		Assert.Equal(settings.player_curr_exp + " / 100", Text("label_curr_exp"));
-		Assert.Equal("Kill 10 monsters (10/10)", Text("quest_1"));
-		Assert.Equal("Kill 50 monsters (" + stats.nbr_monsters_dead + "/50)", Text("new_quest_1"));
-		Assert.StartsWith("+", Text("stat_1"));
+		Assert.Equal(settings.player_curr_exp + " / 100", Game.Text("label_curr_exp"));
+		Assert.Equal("Kill 10 monsters (10/10)", Game.Text("quest_1"));
+		Assert.Equal("Kill 50 monsters (" + stats.nbr_monsters_dead + "/50)", Game.Text("new_quest_1"));
+		Assert.StartsWith("+", Game.Text("stat_1"));
 		Assert.NotEqual("", Game.Find<ItemGeneratorScript>("__Item_generator").player_items_acces()[0]);
 
 		GameObject next = GameObject.Find("button_next");
@@ -242,7 +232,7 @@ public class LevelTests
 		QuestsScript quests = Game.Find<QuestsScript>("__Quests");
 		Assert.Equal(new[] { 2, 2, 1 }, new[] { quests.quest_1, quests.quest_2, quests.quest_3 });
 		Assert.Equal(2, PlayerPrefs.GetInt("quest_2"));
-		Assert.Equal("Kill 50 monsters (10/50)", Text("new_quest_1"));
+		Assert.Equal("Kill 50 monsters (10/50)", Game.Text("new_quest_1"));
 		Assert.True(end.quest_valid[1].enabled && !end.quest_valid[2].enabled);
 		Game.Stop();
 
@@ -257,8 +247,8 @@ public class LevelTests
 		GameSettingsScript settings = Game.Find<GameSettingsScript>("__GameSettings");
 		Assert.Equal(2, settings.player_level);
 		Assert.Equal(90 + 40 + stones * 2 - 100, settings.player_curr_exp);
-		Assert.Equal("Level 2", Text("Label_lvl"));
-		Assert.Equal(settings.player_curr_exp + " / 200", Text("label_curr_exp"));
+		Assert.Equal("Level 2", Game.Text("Label_lvl"));
+		Assert.Equal(settings.player_curr_exp + " / 200", Game.Text("label_curr_exp"));
 		Assert.NotNull(GameObject.Find("level_up_particles(Clone)"));
 		Game.Stop();
 	}
@@ -268,15 +258,15 @@ public class LevelTests
 	{
 		StartLevel();
 		UISlider mana = GameObject.Find("progress_mana").GetComponent<UISlider>();
-		Assert.Equal("100/100", Text("label_life"));
-		Assert.Equal("100/100", Text("label_mana"));
+		Assert.Equal("100/100", Game.Text("label_life"));
+		Assert.Equal("100/100", Game.Text("label_mana"));
 		// The ultimate takes 70; regeneration gives about 10 a second (one a tick of 0.1 s and a frame).
-		Key(KeyCode.W, 1);
+		Game.Key(KeyCode.W, 1);
 		Engine.Run(0.2f);
-		Assert.InRange(int.Parse(Text("label_mana").Split('/')[0]), 30, 32);
-		Key(KeyCode.W, 1);
+		Assert.InRange(int.Parse(Game.Text("label_mana").Split('/')[0]), 30, 32);
+		Game.Key(KeyCode.W, 1);
 		Engine.Run(1);
-		int now = int.Parse(Text("label_mana").Split('/')[0]);
+		int now = int.Parse(Game.Text("label_mana").Split('/')[0]);
 		Assert.InRange(now, 37, 42);
 		Assert.Equal(now / 100f, mana.sliderValue, 3);
 
@@ -290,10 +280,10 @@ public class LevelTests
 		PortalScript portal = Game.Find<PortalScript>("Portal");
 		life.modif_life(-60);
 		Engine.Step();
-		Assert.Equal("40/100", Text("label_life"));
+		Assert.Equal("40/100", Game.Text("label_life"));
 		Assert.False(portal.end_of_wave);
 		life.modif_life(-40);
-		Assert.Equal("0/100", Text("label_life"));
+		Assert.Equal("0/100", Game.Text("label_life"));
 		Assert.Equal(0, GameObject.Find("progress_life").GetComponent<UISlider>().sliderValue);
 		Assert.False(Game.Find<CharacterScript>("Player").enabled);
 		Assert.False(EndPanel().victory);
@@ -304,16 +294,16 @@ public class LevelTests
 	public void ManaSourceSpeedsRegenerationWhileThePlayerStandsInIt()
 	{
 		StartLevel();
-		Key(KeyCode.W, 1);
+		Game.Key(KeyCode.W, 1);
 		GameObject.Find("mana_source_generator").SendMessage("go_spawn");
 		Transform aura = GameObject.Find("AURA").transform, player = GameObject.Find("Player").transform;
 		while (System.Math.Abs(aura.position.x - player.position.x) > 1)
-			Key(aura.position.x < player.position.x ? KeyCode.LeftArrow : KeyCode.RightArrow, 1);
+			Game.Key(aura.position.x < player.position.x ? KeyCode.LeftArrow : KeyCode.RightArrow, 1);
 		Assert.Equal(1, Game.Find<StatsScript>("__Stats").rune_mana);
 		Assert.True(GameObject.Find("mana_bonus").GetComponent<ParticleSystem>().isPlaying);
-		int before = int.Parse(Text("label_mana").Split('/')[0]);
+		int before = int.Parse(Game.Text("label_mana").Split('/')[0]);
 		Engine.Run(1);
-		Assert.InRange(int.Parse(Text("label_mana").Split('/')[0]) - before, 20, 31);
+		Assert.InRange(int.Parse(Game.Text("label_mana").Split('/')[0]) - before, 20, 31);
 		Engine.Run(8);
 		Assert.Null(GameObject.Find("AURA"));
 		Assert.Equal(1, Game.Find<LifeManaScript>("life_mana").mana_regen_quantity);

@@ -16,25 +16,6 @@ public class PauseTests
 		Engine.Step();
 	}
 
-	static string Text(string name) { return Game.Find<UILabel>(name).text; }
-
-	static void Key(KeyCode key)
-	{
-		Input.hostKeys.Add(key);
-		Engine.Step();
-		Input.hostKeys.Remove(key);
-		Engine.Step();
-	}
-
-	static void Press(string name)
-	{
-		GameObject button = GameObject.Find(name);
-		button.SendMessage("OnPress", true);
-		Engine.Step();
-		button.SendMessage("OnPress", false);
-		Engine.Step();
-	}
-
 	/// <summary>On wave 3 (spawns held 5 s), the portal stopped and one vaudo sent, held where it
 	/// is put, facing the player, sure to shoot when it may.</summary>
 	static AttackScript Shooter(Vector3 at)
@@ -56,8 +37,8 @@ public class PauseTests
 	public void VaudoInTheFireAreaShootsAndTheHitShowsOnScreen()
 	{
 		StartLevel(",\"wave\":3");
-		for (int i = 0; i < 30 * 60 && Text("label_life") == "100/100"; i++) Engine.Step();
-		Assert.Equal("90/100", Text("label_life"));
+		for (int i = 0; i < 30 * 60 && Game.Text("label_life") == "100/100"; i++) Engine.Step();
+		Assert.Equal("90/100", Game.Text("label_life"));
 		AttackScript shooter = Engine.all.Select(o => o.GetComponent<AttackScript>()).First(a => a != null && a.is_fire);
 		Assert.True(shooter.area_fire);
 		LifeCharScript life = Game.Find<LifeCharScript>("Player");
@@ -100,15 +81,15 @@ public class PauseTests
 		player.position += new Vector3(10, 0, 0);
 		Engine.Run(4.1f);
 		Assert.Equal(1, stats.avoid_projectiles);
-		Assert.Equal("100/100", Text("label_life"));
+		Assert.Equal("100/100", Game.Text("label_life"));
 
 		player.position -= new Vector3(10, 0, 0);
-		for (int i = 0; i < 30 * 20 && Text("label_life") == "100/100"; i++) Engine.Step();
+		for (int i = 0; i < 30 * 20 && Game.Text("label_life") == "100/100"; i++) Engine.Step();
 		player.position += new Vector3(10, 0, 0);
 		Engine.Step();
 		player.position -= new Vector3(10, 0, 0);
 		Engine.Run(1);
-		Assert.Equal("90/100", Text("label_life"));
+		Assert.Equal("90/100", Game.Text("label_life"));
 		Game.Stop();
 	}
 
@@ -119,9 +100,9 @@ public class PauseTests
 		GameObject.Find("Player").GetComponent<ShieldScript>().active_shield();
 		LifeCharScript life = Game.Find<LifeCharScript>("Player");
 		life.hit(25, true, false);
-		Assert.Equal("88/100", Text("label_life"));
+		Assert.Equal("88/100", Game.Text("label_life"));
 		life.hit(25, true, false);
-		Assert.Equal("63/100", Text("label_life"));
+		Assert.Equal("63/100", Game.Text("label_life"));
 		Game.Stop();
 	}
 
@@ -130,10 +111,10 @@ public class PauseTests
 	{
 		StartLevel(",\"son_mute\":1");
 		Assert.Equal(0, AudioListener.volume);
-		Key(KeyCode.Escape);
+		Game.Key(KeyCode.Escape);
 		Assert.Equal(0, Time.timeScale);
-		Assert.Equal("Kill 10 monsters (0/10)", Text("pause_quest_1"));
-		Assert.Equal("End 3 waves with full life (0/3)", Text("pause_quest_3"));
+		Assert.Equal("Kill 10 monsters (0/10)", Game.Text("pause_quest_1"));
+		Assert.Equal("End 3 waves with full life (0/3)", Game.Text("pause_quest_3"));
 		Assert.True(AdMobUnityPlugin.Shown);
 		Assert.Equal("BANNER", AdMobUnityPlugin.BannerType);
 		Assert.Equal(2000, GameObject.Find("Interface").transform.position.x);
@@ -141,7 +122,7 @@ public class PauseTests
 		Engine.Run(1);
 		Assert.Equal(Vector3.zero, GameObject.Find("Panel_pause").transform.localPosition);
 
-		Key(KeyCode.Escape);
+		Game.Key(KeyCode.Escape);
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(AdMobUnityPlugin.Shown);
 		Assert.Equal(0, GameObject.Find("Interface").transform.position.x);
@@ -149,8 +130,8 @@ public class PauseTests
 		Engine.Run(1);
 		Assert.Equal(800, GameObject.Find("Panel_pause").transform.localPosition.y);
 
-		Press("Button_pause");
-		Press("Button_home");
+		Game.Press("Button_pause");
+		Game.Press("Button_home");
 		Assert.Equal("interface", Application.loadedLevelName, ignoreCase: true);
 		Assert.NotNull(GameObject.Find("menu_wave"));
 		Assert.Equal(1, AudioListener.volume);
@@ -166,14 +147,14 @@ public class PauseTests
 		Transform monster = Engine.all.First(o => o.activeInHierarchy && o.tag == "Enemy").transform;
 		LifeCharScript life = Game.Find<LifeCharScript>("Player");
 		life.hit(10, true, false);
-		Press("Button_pause");
+		Game.Press("Button_pause");
 		Vector3 at = monster.position;
 		float time = Time.time;
 		Engine.Run(2);
 		Assert.Equal(at, monster.position);
 		Assert.Equal(time, Time.time);
 		Assert.True(life.spraf_sprite.enabled || life.sprif_sprite.enabled);
-		Press("Button_pause");
+		Game.Press("Button_pause");
 		Engine.Run(1);
 		Assert.NotEqual(at, monster.position);
 		Assert.False(life.spraf_sprite.enabled || life.sprif_sprite.enabled);
@@ -188,7 +169,7 @@ public class PauseTests
 			AdMobUnityPlugin.HideAds();
 			Screen.width = narrow ? 640 : 1280;
 			StartLevel(narrow ? "" : ",\"aff_ads\":0");
-			Key(KeyCode.Escape);
+			Game.Key(KeyCode.Escape);
 			Screen.width = 1280;
 			Assert.Equal(0, Time.timeScale);
 			Assert.False(AdMobUnityPlugin.Shown);

@@ -23,20 +23,11 @@ public class ShopTests
 	static void ToTab(string prefs, string tab)
 	{
 		Game.Start(prefs);
-		Press("Button_play");
-		Press("Button_normal");
+		Game.Press("Button_play");
+		Game.Press("Button_normal");
 		Engine.Run(1);
-		Press(tab);
+		Game.Press(tab);
 		Engine.Run(1);
-	}
-
-	static void Press(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		go.SendMessage("OnPress", true);
-		Engine.Step();
-		go.SendMessage("OnPress", false);
-		Engine.Step();
 	}
 
 	/// <summary>What the scene's slot wiring does: the merchant or bag slot's number to the panel.</summary>
@@ -46,7 +37,6 @@ public class ShopTests
 		Engine.Step();
 	}
 
-	static string Text(string path) { return Game.Find<UILabel>(path).text; }
 	static bool Shown(string path) { return GameObject.Find(path) != null; }
 	static GameSettingsScript Settings { get { return Game.Find<GameSettingsScript>("__GameSettings"); } }
 	static ItemGeneratorScript Items { get { return Game.Find<ItemGeneratorScript>("__Item_generator"); } }
@@ -61,14 +51,14 @@ public class ShopTests
 		Assert.Equal("background_purple", Game.Find<UISlicedSprite>("merchant_1/Background_2").spriteName);
 		Assert.Equal("rubys_light_shadow", Game.Find<UISlicedSprite>("merchant_1/Button/Background").spriteName);
 		Select("show_from_merchant", 1);
-		Assert.Equal("+1 Light|+2 Shadow|+5 Critical|+7 Mana|", string.Join("|", Array.ConvertAll(new[] { 0, 1, 2, 3, 4 }, i => Text("select/stat_" + i))));
+		Assert.Equal("+1 Light|+2 Shadow|+5 Critical|+7 Mana|", string.Join("|", Array.ConvertAll(new[] { 0, 1, 2, 3, 4 }, i => Game.Text("select/stat_" + i))));
 		Assert.Equal(Color.magenta, Game.Find<UILabel>("select/stat_0").color);
-		Assert.Equal("478", Text("select/price"));
+		Assert.Equal("478", Game.Text("select/price"));
 		Assert.Equal("background_purple", Game.Find<UISprite>("select/Background_2").spriteName);
-		Press("Button_buy_gem");
+		Game.Press("Button_buy_gem");
 		Select("show_from_merchant", 0);
-		Assert.Equal("319", Text("select/price"));
-		Press("Button_buy_gem");
+		Assert.Equal("319", Game.Text("select/price"));
+		Game.Press("Button_buy_gem");
 		Assert.Equal(2000 - 478 - 319, Settings.player_gold);
 		Assert.False(Shown("select"));
 		Assert.Equal(new[] { CriticGem, PowerGem, "" }, Items.player_items_acces()[0..3]);
@@ -77,15 +67,15 @@ public class ShopTests
 
 		Select("show_from_player", 0);
 		Assert.False(Shown("Button_buy_gem"));
-		Assert.Equal("87", Text("select/price"));
-		Press("Button_sell");
+		Assert.Equal("87", Game.Text("select/price"));
+		Game.Press("Button_sell");
 		Assert.Equal(2000 - 478 - 319 + 87, Settings.player_gold);
 		Assert.False(Shown("bag_0"));
 		Assert.Equal("", PlayerPrefs.GetString("player_items_0"));
 
 		Select("show_from_player", 1);
-		Assert.Equal("58", Text("select/price"));
-		Press("Button_equip");
+		Assert.Equal("58", Game.Text("select/price"));
+		Game.Press("Button_equip");
 		Assert.Equal(1, PlayerPrefs.GetInt("rubys_equip"));
 		Assert.Equal(GameObject.Find("bag_1").transform.position, GameObject.Find("equip_icon").transform.position);
 		Assert.Equal(1 + 4, Power);
@@ -100,16 +90,16 @@ public class ShopTests
 		for (int i = 0; i < 8; i++) bag += ",\"player_items_" + i + "\":\"" + PowerGem + "\"";
 		ToTab(Profile(",\"gold\":1000", bag), "Button_merchant");
 		Select("show_from_merchant", 1);
-		Press("Button_buy_gem");
+		Game.Press("Button_buy_gem");
 		Assert.Equal(1000, Settings.player_gold);
 		Assert.True(Shown("select"));
 		Assert.False(Shown("Panel_merchant/give_me_time"));
 
 		Select("show_from_player", 3);
-		Press("Button_sell");
+		Game.Press("Button_sell");
 		Select("show_from_merchant", 1);
 		Settings.player_gold = 477;
-		Press("Button_buy_gem");
+		Game.Press("Button_buy_gem");
 		Assert.Equal(477, Settings.player_gold);
 		Assert.Equal("", Items.player_items_acces()[3]);
 		Assert.True(Shown("Panel_merchant/give_me_time"));
@@ -127,7 +117,7 @@ public class ShopTests
 		Assert.Equal(GameObject.Find("bag_2").transform.position, GameObject.Find("equip_icon").transform.position);
 
 		Select("show_from_player", 2);
-		Press("Button_sell");
+		Game.Press("Button_sell");
 		Assert.Equal(-1, Items.get_item_equip());
 		Assert.Equal(-1, PlayerPrefs.GetInt("rubys_equip"));
 		Assert.False(Shown("equip_icon"));
@@ -146,7 +136,7 @@ public class ShopTests
 		try
 		{
 			ToTab(Profile(",\"ruby\":7,\"gold\":50", ""), "Button_shop");
-			Press("Button_gems_200");
+			Game.Press("Button_gems_200");
 		}
 		finally { Console.SetOut(console); }
 		Assert.Contains("Billing: loaded", log.ToString());
@@ -164,21 +154,21 @@ public class ShopTests
 		foreach (string id in new[] { "12", "345" })
 		{
 			Game.Find<UIInput>("Input").text = id;
-			Press("Button_add");
+			Game.Press("Button_add");
 		}
-		Assert.Equal("12, 345", Text("Panel_friends/list"));
-		Assert.Equal("Friend added!", Text("event_info"));
+		Assert.Equal("12, 345", Game.Text("Panel_friends/list"));
+		Assert.Equal("Friend added!", Game.Text("event_info"));
 		Assert.Equal(Color.green, Game.Find<UILabel>("event_info").color);
 		Game.Find<UIInput>("Input").text = "12a";
-		Press("Button_add");
-		Assert.Equal("Invalid ID: digits only!", Text("event_info"));
+		Game.Press("Button_add");
+		Assert.Equal("Invalid ID: digits only!", Game.Text("event_info"));
 		Assert.Equal(Color.red, Game.Find<UILabel>("event_info").color);
-		Assert.Equal("12, 345", Text("Panel_friends/list"));
+		Assert.Equal("12, 345", Game.Text("Panel_friends/list"));
 		Game.Stop();
 
 		ToTab(prefs, "Button_friends");
 		Assert.Equal("12@345", PlayerPrefs.GetString("friends_list"));
-		Assert.Equal("12, 345", Text("Panel_friends/list"));
+		Assert.Equal("12, 345", Game.Text("Panel_friends/list"));
 		Game.Stop();
 	}
 }

@@ -39,14 +39,6 @@ public class SpellTests
 		return Engine.all.Where(o => o.activeInHierarchy && o.GetComponent<T>() != null).Select(o => o.GetComponent<T>()).ToArray();
 	}
 
-	static void Key(KeyCode key, int frames)
-	{
-		Input.hostKeys.Add(key);
-		for (int i = 0; i < frames; i++) Engine.Step();
-		Input.hostKeys.Remove(key);
-		Engine.Step();
-	}
-
 	/// <summary>A touch that begins on the button (and, for a swipe, moves off it), then stays still for frames.</summary>
 	static void Touch(string button, bool swipe, int frames)
 	{
@@ -77,15 +69,13 @@ public class SpellTests
 		return before - enemy.health;
 	}
 
-	static string Text(string name) { return Game.Find<UILabel>(name).text; }
-
 	[Fact]
 	public void ArrowKeysAndOnScreenArrowsMoveThePlayerFasterWithLight9()
 	{
 		StartLevel("fire", "ice", ",\"light9\":1");
 		Transform player = GameObject.Find("Player").transform;
 		// 20 a second, 30% more: 26 in the second held, 13 in the half second touched.
-		Key(KeyCode.LeftArrow, 30);
+		Game.Key(KeyCode.LeftArrow, 30);
 		Assert.Equal(-94, player.position.x, 2);
 		Touch("arrow_right", false, 14);
 		Assert.Equal(-81, player.position.x, 2);
@@ -97,7 +87,7 @@ public class SpellTests
 	{
 		StatsScript stats = StartLevel("fire", "ice");
 		EnemyScript enemy = Dirko(-68, 0.8f);
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		FireBallScript ball = Active<FireBallScript>().Single();
 		Assert.False(ball.special);
 		Assert.Equal(6, HitOn(enemy));
@@ -110,7 +100,7 @@ public class SpellTests
 		Assert.Single(Active<FireBallScript>(), b => b.special && b.ready);
 		Assert.Equal(1, stats.nbr_special);
 		Engine.Run(0.1f);
-		Assert.InRange(int.Parse(Text("label_mana").Split('/')[0]), 85, 87);
+		Assert.InRange(int.Parse(Game.Text("label_mana").Split('/')[0]), 85, 87);
 		// Mana left under 15: the swipe casts nothing and the mana label pulses.
 		GameObject.Find("life_mana").SendMessage("modif_mana", -80);
 		Touch("ButtonA", true, 1);
@@ -124,7 +114,7 @@ public class SpellTests
 	{
 		StartLevel("fire", "ice");
 		// E casts button A's fire; the ice of button B, touched at once, waits 0.4 s.
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		Assert.Single(Active<FireBallScript>());
 		Touch("ButtonB", false, 6);
 		Assert.Empty(Active<IceBallScript>());
@@ -145,7 +135,7 @@ public class SpellTests
 	{
 		StartLevel(school, school == "ice" ? "fire" : "ice");
 		EnemyScript struck = Dirko(-68, 14), near = Dirko(-65, 14);
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		// Power level 1 adds 1.5 to the ball's damage, counted whole: 5 fire, 50 earth, 10 the others.
 		Assert.Equal(school == "fire" ? 6 : school == "rock" ? 51 : 11, HitOn(struck));
 		Assert.Equal(struck.health, near.health);
@@ -173,7 +163,7 @@ public class SpellTests
 		{
 			// Weakened by 25%: the next ball's 11.5 deals 14.
 			Engine.Run(0.4f);
-			Key(KeyCode.E, 1);
+			Game.Key(KeyCode.E, 1);
 			Assert.Equal(14, HitOn(struck));
 			Assert.Equal(118, near.health);
 		}
@@ -187,7 +177,7 @@ public class SpellTests
 		Dirko(-70, 14);
 		Dirko(-66, 14);
 		EnemyScript struck = Dirko(-68, 14);
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		HitOn(struck);
 		Engine.Run(0.3f);
 		Assert.Equal(new[] { 1, 1, 0 }, new[] { stats.nbr_double_hit, stats.nbr_triple_hit, stats.nbr_quadra_hit });
@@ -204,7 +194,7 @@ public class SpellTests
 			int crits = 0;
 			foreach (FireBallScript ball in pool)
 			{
-				Key(KeyCode.E, 1);
+				Game.Key(KeyCode.E, 1);
 				crits += ball.crit ? 1 : 0;
 				Engine.Run(0.4f);
 			}
@@ -223,7 +213,7 @@ public class SpellTests
 		// frost area where the monster fell.
 		StartLevel("fire", "ice", NoCrit + ",\"lvl_power\":10,\"fire0\":1,\"ice0\":1");
 		EnemyScript near = Dirko(-65, 14), victim = Dirko(-68, 1);
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		HitOn(victim);
 		Assert.Equal(140 - 20 - 5, near.health);
 		Engine.Run(0.4f);
@@ -235,7 +225,7 @@ public class SpellTests
 		// Rock 0: a small wall where the monster fell. Ice 1: an ice cube.
 		StartLevel("rock", "ice", NoCrit + ",\"rock0\":1,\"ice1\":1");
 		victim = Dirko(-68, 1);
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		HitOn(victim);
 		Assert.Equal(victim.transform.position, Active<SmallWallScript>().Single().transform.position);
 		Engine.Run(0.4f);
@@ -252,15 +242,15 @@ public class SpellTests
 		StartLevel("rock", "ice", NoCrit + ",\"rock1\":1,\"rock9\":1");
 		ShieldScript shield = Game.Find<ShieldScript>("Player");
 		EnemyScript victim = Dirko(-68, 1);
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		HitOn(victim);
 		Assert.Equal(1, shield.count_active());
 		Engine.Run(0.4f);
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		// 51.5, 10% more for the shield worn.
 		Assert.Equal(56.65f, Active<EarthBallScript>().Single(b => b.ready).damage, 3);
 		Game.Find<LifeCharScript>("Player").hit(20, false, false);
-		Assert.Equal("90/100", Text("label_life"));
+		Assert.Equal("90/100", Game.Text("label_life"));
 		Assert.Equal(0, shield.count_active());
 		Game.Stop();
 	}
@@ -274,7 +264,7 @@ public class SpellTests
 		// Fire 1: two kills at once give one power level.
 		Dirko(-66, 1);
 		EnemyScript victim = Dirko(-68, 1);
-		Key(KeyCode.E, 1);
+		Game.Key(KeyCode.E, 1);
 		HitOn(victim);
 		Assert.Equal(1, settings.player_bonus_damage);
 		// Light 1: two kills at once make the player 50% faster, once.
@@ -294,7 +284,7 @@ public class SpellTests
 	public void HoldingSpaceFiresArrowsFromTheBowOnePerFireRate()
 	{
 		StartLevel("fire", "ice");
-		Key(KeyCode.Space, 31);
+		Game.Key(KeyCode.Space, 31);
 		GameObject[] arrows = Engine.all.Where(o => o.name == "arrow(Clone)").ToArray();
 		Assert.Equal(4, arrows.Length);
 		// The Bow is at the arm, 1 up and 2 ahead of the player.

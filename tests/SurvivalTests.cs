@@ -76,27 +76,16 @@ public class SurvivalTests : IDisposable
 		Game.Start(prefs);
 	}
 
-	static void Press(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		go.SendMessage("OnPress", true);
-		Engine.Step();
-		go.SendMessage("OnPress", false);
-		Engine.Step();
-	}
-
 	/// <summary>Play, survival, that map and start, as the player does: the survival level.</summary>
 	static void StartSurvival(int map)
 	{
-		Press("Button_play");
-		Press("Button_survival");
+		Game.Press("Button_play");
+		Game.Press("Button_survival");
 		Engine.Run(1);
-		Press("Button_map_" + map);
+		Game.Press("Button_map_" + map);
 		Engine.Run(1);
-		Press("Button_start");
+		Game.Press("Button_start");
 	}
-
-	static string Text(string name) { return Game.Find<UILabel>(name).text; }
 
 	/// <summary>Frames, with the real time the requests need, until that holds (at most 10 s).</summary>
 	static void Until(Func<bool> done)
@@ -154,15 +143,15 @@ public class SurvivalTests : IDisposable
 		StartMenu(",\"lvl\":2");
 		StartSurvival(1);
 		Assert.NotNull(GameObject.Find("map_survival_1"));
-		Assert.Equal("Difficulty 0", Text("label_wave"));
+		Assert.Equal("Difficulty 0", Game.Text("label_wave"));
 		// The first level registers the player, so the score can be posted at the end.
 		Until(() => PlayerPrefs.GetString("ID_PLAYER", "-1") == "1");
 		Fight(20);
-		Assert.NotEqual("Difficulty 0", Text("label_wave"));
-		Assert.Matches("^[1-9][0-9]* x[1-9]$", Text("label_score"));
+		Assert.NotEqual("Difficulty 0", Game.Text("label_wave"));
+		Assert.Matches("^[1-9][0-9]* x[1-9]$", Game.Text("label_score"));
 		// Left alone, the monsters carry the stones away: the round ends, and the score is posted.
 		PanelEndScript end = EndPanel();
-		Assert.Equal(Text("label_score").Split(' ')[0], end.score_survival.text);
+		Assert.Equal(Game.Text("label_score").Split(' ')[0], end.score_survival.text);
 		Until(() => end.area_rank.rank_all.text != "");
 		Assert.Equal("Rank 1st", end.area_rank.rank_all.text);
 		Assert.Equal("Rank 1st", end.area_rank.rank_day.text);
@@ -174,16 +163,16 @@ public class SurvivalTests : IDisposable
 	{
 		Server();
 		StartMenu("");
-		Press("Button_play");
-		Press("Button_normal");
+		Game.Press("Button_play");
+		Game.Press("Button_normal");
 		Engine.Run(1);
-		Assert.Equal("ID : ERROR.", Text("Label_ID"));
-		Press("Button_start");
+		Assert.Equal("ID : ERROR.", Game.Text("Label_ID"));
+		Game.Press("Button_start");
 		Until(() => PlayerPrefs.GetString("ID_PLAYER", "-1") == "1");
 		Engine.LoadLevel("interface");
-		Press("Button_play");
-		Press("Button_normal");
-		Assert.Equal("ID : 1", Text("Label_ID"));
+		Game.Press("Button_play");
+		Game.Press("Button_normal");
+		Assert.Equal("ID : 1", Game.Text("Label_ID"));
 		Game.Stop();
 	}
 
@@ -191,13 +180,13 @@ public class SurvivalTests : IDisposable
 	public void MapsOpenEveryFifteenWavesAndALockedOneDoesNotLoad()
 	{
 		StartMenu(",\"wave\":30");
-		Press("Button_play");
-		Press("Button_survival");
+		Game.Press("Button_play");
+		Game.Press("Button_survival");
 		string[] sprites = Enumerable.Range(1, 6).Select(i => Game.Find<UISlicedSprite>("Button_map_" + i + "/Background").spriteName).ToArray();
 		Assert.Equal(new[] { "", "", "", "cadenat", "cadenat", "cadenat" }, sprites);
-		Press("Button_map_4");
+		Game.Press("Button_map_4");
 		Assert.NotNull(GameObject.Find("menu_map"));
-		Press("Button_map_3");
+		Game.Press("Button_map_3");
 		Assert.NotNull(GameObject.Find("menu_wave"));
 		Assert.Equal(3, Game.Find<GameSettingsScript>("__GameSettings").map_survival);
 		Game.Stop();
@@ -218,11 +207,11 @@ public class SurvivalTests : IDisposable
 		});
 		StartSurvival(1);
 		Frames(() => Walking().Length >= 6);
-		Assert.Equal("Difficulty 0", Text("label_wave"));
+		Assert.Equal("Difficulty 0", Game.Text("label_wave"));
 		Frames(() => Walking().Length >= 7);
-		Assert.Equal("Difficulty 1", Text("label_wave"));
+		Assert.Equal("Difficulty 1", Game.Text("label_wave"));
 		Frames(() => Walking().Length >= 14);
-		Assert.Equal("Difficulty 1", Text("label_wave"));
+		Assert.Equal("Difficulty 1", Game.Text("label_wave"));
 		PanelEndScript end = EndPanel();
 		Assert.Equal(victory, end.victory);
 		Assert.Equal(gold, end.label_gold.text);
@@ -248,10 +237,10 @@ public class SurvivalTests : IDisposable
 		StartMenu(",\"lvl\":2");
 		StartSurvival(1);
 		ScoreScript score = Game.Find<ScoreScript>("survival_scr");
-		for (int i = 0; i < 120 && !Text("label_score").EndsWith("x2"); i++) Fight(1);
-		Assert.EndsWith("x2", Text("label_score"));
+		for (int i = 0; i < 120 && !Game.Text("label_score").EndsWith("x2"); i++) Fight(1);
+		Assert.EndsWith("x2", Game.Text("label_score"));
 		GameObject.Find("Player").GetComponent<LifeCharScript>().hit(5, false, false);
-		Assert.Equal(score.get_score() + " x1", Text("label_score"));
+		Assert.Equal(score.get_score() + " x1", Game.Text("label_score"));
 		Game.Stop();
 	}
 
@@ -260,9 +249,9 @@ public class SurvivalTests : IDisposable
 	{
 		Answer("5");
 		StartMenu("", "7");
-		Press("Button_play");
-		Press("Button_normal");
-		Press("Button_start");
+		Game.Press("Button_play");
+		Game.Press("Button_normal");
+		Game.Press("Button_start");
 		Settle();
 		Assert.Equal("7", PlayerPrefs.GetString("ID_PLAYER"));
 		Assert.Empty(requests);

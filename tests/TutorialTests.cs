@@ -15,19 +15,10 @@ public class TutorialTests
 	{
 		seen.Clear();
 		Game.Start(prefs);
-		Press("Button_play");
-		Press("Button_normal");
+		Game.Press("Button_play");
+		Game.Press("Button_normal");
 		Engine.Step();
 		return GameObject.Find("__Tutorial") == null ? null : Game.Find<TutorialScript>("__Tutorial");
-	}
-
-	static void Press(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		Engine.Step();
-		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		Engine.Step();
 	}
 
 	static void Type(string text)
@@ -35,14 +26,6 @@ public class TutorialTests
 		UIInput input = Game.Find<UIInput>("input_name_tuto");
 		input.text = text;
 		input.Submit();
-		Engine.Step();
-	}
-
-	static void Key(KeyCode key, int frames = 1)
-	{
-		Input.hostKeys.Add(key);
-		for (int i = 0; i < frames; i++) Engine.Step();
-		Input.hostKeys.Remove(key);
 		Engine.Step();
 	}
 
@@ -91,12 +74,12 @@ public class TutorialTests
 	static void ToFire(TutorialScript tutorial)
 	{
 		Text();
-		Press("Button_next_tuto");
+		Game.Press("Button_next_tuto");
 		Text();
 		Type("Merlin");
 		Text();
-		Key(KeyCode.LeftArrow, 3);
-		Press("Button_next_tuto");
+		Game.Key(KeyCode.LeftArrow, 3);
+		Game.Press("Button_next_tuto");
 		Text();
 	}
 
@@ -106,16 +89,16 @@ public class TutorialTests
 		string prefs = Game.NewPrefs();
 		TutorialScript tutorial = Start(prefs);
 		ToFire(tutorial);
-		While(tutorial, Steps.fire, () => Key(KeyCode.E));
+		While(tutorial, Steps.fire, () => Game.Key(KeyCode.E));
 		While(tutorial, Steps.special, () => Touch("ButtonA", true));
 		While(tutorial, Steps.second_fire, () => Touch("ButtonB", false));
 		While(tutorial, Steps.mana, () => { });
-		While(tutorial, Steps.combo, () => Key(KeyCode.W));
+		While(tutorial, Steps.combo, () => Game.Key(KeyCode.W));
 		// Back in the carriers' way home (the portal's middle), casting as they come.
-		Key(KeyCode.RightArrow, 3);
+		Game.Key(KeyCode.RightArrow, 3);
 		While(tutorial, Steps.show_mana_stone, () => { });
 		Steps[] waves = { Steps.small_wave, Steps.real_wave, Steps.meteor };
-		foreach (Steps step in waves) While(tutorial, step, () => { Key(KeyCode.E); Key(KeyCode.W); });
+		foreach (Steps step in waves) While(tutorial, step, () => { Game.Key(KeyCode.E); Game.Key(KeyCode.W); });
 		Engine.Run(1.5f);
 
 		LanguageScript language = Game.Find<LanguageScript>("__Language");
@@ -155,7 +138,7 @@ public class TutorialTests
 		Assert.Equal(Steps.move, tutorial.curr_step);
 		Assert.True(GameObject.Find("arrow_left") && !GameObject.Find("ButtonA"));
 		Engine.Run(7);
-		Press("Button_next_tuto");
+		Game.Press("Button_next_tuto");
 		Assert.Equal(Steps.fire, tutorial.curr_step);
 		// The move step's timer, due a second later, does not skip the fire step.
 		Engine.Run(3);
@@ -172,7 +155,7 @@ public class TutorialTests
 		Engine.Run(20);
 		Assert.Equal(Steps.fire, tutorial.curr_step);
 		Assert.Equal(0, tutorial.spider_pool[0].transform.position.y);
-		While(tutorial, Steps.fire, () => Key(KeyCode.E));
+		While(tutorial, Steps.fire, () => Game.Key(KeyCode.E));
 		Assert.Equal(Steps.special, tutorial.curr_step);
 		Assert.False(tutorial.spider_pool[0].activeSelf);
 

@@ -6,23 +6,6 @@ using Xunit;
 /// <summary>The level's ultimates: button W casts the chosen pair's one, for 70 mana, once a cooldown.</summary>
 public class UltimateTests
 {
-	static void Press(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		go.SendMessage("OnPress", true);
-		Engine.Step();
-		go.SendMessage("OnPress", false);
-		Engine.Step();
-	}
-
-	static void Key(KeyCode key)
-	{
-		Input.hostKeys.Add(key);
-		Engine.Step();
-		Input.hostKeys.Remove(key);
-		Engine.Step();
-	}
-
 	/// <summary>A dirko of 140 health standing at the crystals, 2 right of the player's line.</summary>
 	static EnemyScript Dirko()
 	{
@@ -44,15 +27,15 @@ public class UltimateTests
 		string prefs = Game.NewPrefs();
 		File.WriteAllText(prefs, "{\"ints\":{\"tuto\":1,\"lvl\":20}}");
 		Game.Start(prefs);
-		Press("Button_play");
-		Press("Button_normal");
+		Game.Press("Button_play");
+		Game.Press("Button_normal");
 		Engine.Run(1);
-		Press("Button_spells");
+		Game.Press("Button_spells");
 		Engine.Run(1);
-		Press("Button_light");
-		Press("Button_rock");
-		Press("Button_confirm");
-		Press("Button_start");
+		Game.Press("Button_light");
+		Game.Press("Button_rock");
+		Game.Press("Button_confirm");
+		Game.Press("Button_start");
 		Engine.Run(0.5f);
 		StatsScript stats = Game.Find<StatsScript>("__Stats");
 		UILabel cooldown = Game.Find<UILabel>("cooldown_spell3");
@@ -60,7 +43,7 @@ public class UltimateTests
 		Assert.False(cooldown.enabled);
 
 		// Light + earth: the portal of light hits and sends the monster back to its spawn.
-		Key(KeyCode.W);
+		Game.Key(KeyCode.W);
 		Assert.Equal(1, stats.combo[11]);
 		Assert.True(cooldown.enabled);
 		Assert.Equal("15", cooldown.text);
@@ -71,7 +54,7 @@ public class UltimateTests
 		// A second W during the cooldown casts nothing and costs nothing.
 		Engine.Run(0.5f);
 		int mana = Mana();
-		Key(KeyCode.W);
+		Game.Key(KeyCode.W);
 		Assert.Equal(1, stats.combo[11]);
 		Assert.InRange(Mana(), mana, mana + 1);
 		Assert.Equal("14", cooldown.text);
@@ -83,11 +66,11 @@ public class UltimateTests
 
 		// Ready again, but under 70 mana: nothing, and the mana label pulses.
 		GameObject.Find("life_mana").SendMessage("modif_mana", -40);
-		Key(KeyCode.W);
+		Game.Key(KeyCode.W);
 		Assert.Equal(1, stats.combo[11]);
 		Assert.True(Game.Find<TweenColor>("label_mana").enabled);
 		GameObject.Find("life_mana").SendMessage("modif_mana", 10);
-		Key(KeyCode.W);
+		Game.Key(KeyCode.W);
 		Assert.Equal(2, stats.combo[11]);
 		Assert.Equal(2, stats.stats_get_value(StatsScript.Value.nbr_combo));
 		Game.Stop();
@@ -117,7 +100,7 @@ public class UltimateTests
 		Engine.LoadLevel("loadinscreen");
 		Engine.Run(0.5f);
 		EnemyScript enemy = Dirko();
-		Key(KeyCode.W);
+		Game.Key(KeyCode.W);
 		GameObject ultimate = Game.Find<ButtonWScript>("ButtonW").projectile;
 		// A crit, rolled at each cast, doubles the hits of those that have one.
 		MonoBehaviour script = ultimate.GetComponents<MonoBehaviour>()[0];
@@ -165,7 +148,7 @@ public class UltimateTests
 		near.transform.position = new Vector3(-64, 0, 25);
 		far.transform.position = new Vector3(-58, 0, 25);
 		GameObject crystal = near.target;
-		Key(KeyCode.E);
+		Game.Key(KeyCode.E);
 		Engine.Run(0.3f);
 		TrapScript taunt = Engine.all.First(o => o.activeInHierarchy && o.GetComponent<TrapScript>() != null).GetComponent<TrapScript>();
 		Assert.Equal(struck.transform.position, taunt.transform.position);
