@@ -47,6 +47,28 @@ static class Game
 
 	public static string Text(string name) { return Find<UILabel>(name).text; }
 
+	/// <summary>A touch that begins on the button (and, for a swipe, moves off it), stays still for frames, then ends.</summary>
+	public static void Touch(string button, bool swipe, int frames = 3)
+	{
+		Rect rect = Find<GUITexture>(button).GetScreenRect();
+		Vector2 at = rect.center;
+		Feed(at, TouchPhase.Began);
+		if (swipe)
+		{
+			at.y += rect.height;
+			Feed(at, TouchPhase.Moved);
+		}
+		for (int i = 0; i < frames; i++) Feed(at, TouchPhase.Stationary);
+		Feed(at, TouchPhase.Ended);
+		Input.hostTouches = new UnityEngine.Touch[0];
+	}
+
+	static void Feed(Vector2 at, TouchPhase phase)
+	{
+		Input.hostTouches = new[] { new UnityEngine.Touch { position = at, phase = phase } };
+		Engine.Step();
+	}
+
 	/// <summary>Ends the run: the prefs are written as at quit, and no script threw.</summary>
 	public static void Stop()
 	{

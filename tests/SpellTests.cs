@@ -39,28 +39,6 @@ public class SpellTests
 		return Engine.all.Where(o => o.activeInHierarchy && o.GetComponent<T>() != null).Select(o => o.GetComponent<T>()).ToArray();
 	}
 
-	/// <summary>A touch that begins on the button (and, for a swipe, moves off it), then stays still for frames.</summary>
-	static void Touch(string button, bool swipe, int frames)
-	{
-		Rect rect = Game.Find<GUITexture>(button).GetScreenRect();
-		Vector2 at = rect.center;
-		Feed(at, TouchPhase.Began);
-		if (swipe)
-		{
-			at.y += rect.height;
-			Feed(at, TouchPhase.Moved);
-		}
-		for (int i = 0; i < frames; i++) Feed(at, TouchPhase.Stationary);
-		Feed(at, TouchPhase.Ended);
-		Input.hostTouches = new Touch[0];
-	}
-
-	static void Feed(Vector2 at, TouchPhase phase)
-	{
-		Input.hostTouches = new[] { new Touch { position = at, phase = phase } };
-		Engine.Step();
-	}
-
 	/// <summary>Steps until the ball cast at it has hit the monster.</summary>
 	static float HitOn(EnemyScript enemy)
 	{
@@ -77,7 +55,7 @@ public class SpellTests
 		// 20 a second, 30% more: 26 in the second held, 13 in the half second touched.
 		Game.Key(KeyCode.LeftArrow, 30);
 		Assert.Equal(-94, player.position.x, 2);
-		Touch("arrow_right", false, 14);
+		Game.Touch("arrow_right", false, 14);
 		Assert.Equal(-81, player.position.x, 2);
 		Game.Stop();
 	}
@@ -96,14 +74,14 @@ public class SpellTests
 		Assert.True(enemy.is_dead);
 		Assert.Equal(1, stats.nbr_spell);
 
-		Touch("ButtonA", true, 1);
+		Game.Touch("ButtonA", true, 1);
 		Assert.Single(Active<FireBallScript>(), b => b.special && b.ready);
 		Assert.Equal(1, stats.nbr_special);
 		Engine.Run(0.1f);
 		Assert.InRange(int.Parse(Game.Text("label_mana").Split('/')[0]), 85, 87);
 		// Mana left under 15: the swipe casts nothing and the mana label pulses.
 		GameObject.Find("life_mana").SendMessage("modif_mana", -80);
-		Touch("ButtonA", true, 1);
+		Game.Touch("ButtonA", true, 1);
 		Assert.Equal(1, stats.nbr_special);
 		Assert.True(GameObject.Find("label_mana").GetComponent<TweenColor>().enabled);
 		Game.Stop();
@@ -116,10 +94,10 @@ public class SpellTests
 		// E casts button A's fire; the ice of button B, touched at once, waits 0.4 s.
 		Game.Key(KeyCode.E, 1);
 		Assert.Single(Active<FireBallScript>());
-		Touch("ButtonB", false, 6);
+		Game.Touch("ButtonB", false, 6);
 		Assert.Empty(Active<IceBallScript>());
 		// A touch that stays on the button casts a plain ball, not the special.
-		Touch("ButtonB", false, 6);
+		Game.Touch("ButtonB", false, 6);
 		Assert.False(Active<IceBallScript>().Single().special);
 		Game.Stop();
 	}
@@ -218,7 +196,7 @@ public class SpellTests
 		Assert.Equal(140 - 20 - 5, near.health);
 		Engine.Run(0.4f);
 		Dirko(-68, 1);
-		Touch("ButtonB", false, 8);
+		Game.Touch("ButtonB", false, 8);
 		Assert.Single(Active<FrostAreaScript>());
 		Game.Stop();
 
@@ -230,8 +208,8 @@ public class SpellTests
 		Assert.Equal(victim.transform.position, Active<SmallWallScript>().Single().transform.position);
 		Engine.Run(0.4f);
 		Dirko(-60, 1);
-		Touch("arrow_right", false, 11);
-		Touch("ButtonB", false, 8);
+		Game.Touch("arrow_right", false, 11);
+		Game.Touch("ButtonB", false, 8);
 		Assert.Single(Active<IceCubeScript>());
 		Game.Stop();
 	}
@@ -271,7 +249,7 @@ public class SpellTests
 		Engine.Run(0.4f);
 		Dirko(-66, 1);
 		victim = Dirko(-68, 1);
-		Touch("ButtonB", false, 1);
+		Game.Touch("ButtonB", false, 1);
 		HitOn(victim);
 		Assert.Equal(30, player.speed);
 		Engine.Run(3.1f);

@@ -29,28 +29,6 @@ public class TutorialTests
 		Engine.Step();
 	}
 
-	/// <summary>A touch on the button (moving off it for a swipe), held still a few frames.</summary>
-	static void Touch(string button, bool swipe)
-	{
-		Rect rect = Game.Find<GUITexture>(button).GetScreenRect();
-		Vector2 at = rect.center;
-		Feed(at, TouchPhase.Began);
-		if (swipe)
-		{
-			at.y += rect.height;
-			Feed(at, TouchPhase.Moved);
-		}
-		for (int i = 0; i < 3; i++) Feed(at, TouchPhase.Stationary);
-		Feed(at, TouchPhase.Ended);
-		Input.hostTouches = new Touch[0];
-	}
-
-	static void Feed(Vector2 at, TouchPhase phase)
-	{
-		Input.hostTouches = new[] { new Touch { position = at, phase = phase } };
-		Engine.Step();
-	}
-
 	/// <summary>The teacher's text, noted each time it changes.</summary>
 	static string Text()
 	{
@@ -90,8 +68,8 @@ public class TutorialTests
 		TutorialScript tutorial = Start(prefs);
 		ToFire(tutorial);
 		While(tutorial, Steps.fire, () => Game.Key(KeyCode.E));
-		While(tutorial, Steps.special, () => Touch("ButtonA", true));
-		While(tutorial, Steps.second_fire, () => Touch("ButtonB", false));
+		While(tutorial, Steps.special, () => Game.Touch("ButtonA", true));
+		While(tutorial, Steps.second_fire, () => Game.Touch("ButtonB", false));
 		While(tutorial, Steps.mana, () => { });
 		While(tutorial, Steps.combo, () => Game.Key(KeyCode.W));
 		// Back in the carriers' way home (the portal's middle), casting as they come.
@@ -161,13 +139,13 @@ public class TutorialTests
 
 		Engine.Run(3);
 		int spells = stats.stats_get_value(StatsScript.Value.nbr_spell);
-		for (int i = 0; i < 4; i++) Touch("ButtonA", false);
+		for (int i = 0; i < 4; i++) Game.Touch("ButtonA", false);
 		Engine.Run(3);
 		Assert.Equal(spells, stats.stats_get_value(StatsScript.Value.nbr_spell));
 		Assert.Equal(Steps.special, tutorial.curr_step);
 		Assert.Equal(20, tutorial.spider_pool[1].GetComponent<EnemyScript>().health);
-		While(tutorial, Steps.special, () => Touch("ButtonA", true));
-		While(tutorial, Steps.second_fire, () => Touch("ButtonB", false));
+		While(tutorial, Steps.special, () => Game.Touch("ButtonA", true));
+		While(tutorial, Steps.second_fire, () => Game.Touch("ButtonB", false));
 		Engine.Run(6);
 		Assert.Equal(Steps.combo, tutorial.curr_step);
 		Assert.True(tutorial.button_a.tutorial_allow);
