@@ -42,7 +42,10 @@ public class AddFriendsScript : MonoBehaviour {
 	}
 	
 	public bool verif_id(string value){
-		// Accepts only ASCII digits. An empty string has nothing to reject and returns true.
+		// Accepts only ASCII digits, at least one.
+		if(value == string.Empty){
+			return false;
+		}
 		for(int i = 0; i < value.Length; i++){
 			if(value[i] != '0' && value[i] != '1' && value[i] != '2' && value[i] != '3' && value[i] != '4' && value[i] != '5' && value[i] != '6' &&
 			  value[i] != '7' && value[i] != '8' && value[i] != '9'){

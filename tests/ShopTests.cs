@@ -30,11 +30,10 @@ public class ShopTests
 		Engine.Run(1);
 	}
 
-	/// <summary>What the scene's slot wiring does: the merchant or bag slot's number to the panel.</summary>
-	static void Select(string method, int slot)
+	/// <summary>Presses that merchant or bag slot's button.</summary>
+	static void Select(string slot)
 	{
-		GameObject.Find("Panel_merchant").SendMessage(method, slot);
-		Engine.Step();
+		Game.Press(slot + "/Button");
 	}
 
 	static bool Shown(string path) { return GameObject.Find(path) != null; }
@@ -50,13 +49,13 @@ public class ShopTests
 		Assert.Equal(0f, GameObject.Find("Panel_merchant").transform.position.x);
 		Assert.Equal("background_purple", Game.Find<UISlicedSprite>("merchant_1/Background_2").spriteName);
 		Assert.Equal("rubys_light_shadow", Game.Find<UISlicedSprite>("merchant_1/Button/Background").spriteName);
-		Select("show_from_merchant", 1);
+		Select("merchant_1");
 		Assert.Equal("+1 Light|+2 Shadow|+5 Critical|+7 Mana|", string.Join("|", Array.ConvertAll(new[] { 0, 1, 2, 3, 4 }, i => Game.Text("select/stat_" + i))));
 		Assert.Equal(Color.magenta, Game.Find<UILabel>("select/stat_0").color);
 		Assert.Equal("478", Game.Text("select/price"));
 		Assert.Equal("background_purple", Game.Find<UISprite>("select/Background_2").spriteName);
 		Game.Press("Button_buy_gem");
-		Select("show_from_merchant", 0);
+		Select("merchant_0");
 		Assert.Equal("319", Game.Text("select/price"));
 		Game.Press("Button_buy_gem");
 		Assert.Equal(2000 - 478 - 319, Settings.player_gold);
@@ -65,7 +64,7 @@ public class ShopTests
 		Assert.True(Shown("bag_1"));
 		Assert.False(Shown("bag_2"));
 
-		Select("show_from_player", 0);
+		Select("bag_0");
 		Assert.False(Shown("Button_buy_gem"));
 		Assert.Equal("87", Game.Text("select/price"));
 		Game.Press("Button_sell");
@@ -73,7 +72,7 @@ public class ShopTests
 		Assert.False(Shown("bag_0"));
 		Assert.Equal("", PlayerPrefs.GetString("player_items_0"));
 
-		Select("show_from_player", 1);
+		Select("bag_1");
 		Assert.Equal("58", Game.Text("select/price"));
 		Game.Press("Button_equip");
 		Assert.Equal(1, PlayerPrefs.GetInt("rubys_equip"));
@@ -89,15 +88,15 @@ public class ShopTests
 		string bag = "";
 		for (int i = 0; i < 8; i++) bag += ",\"player_items_" + i + "\":\"" + PowerGem + "\"";
 		ToTab(Profile(",\"gold\":1000", bag), "Button_merchant");
-		Select("show_from_merchant", 1);
+		Select("merchant_1");
 		Game.Press("Button_buy_gem");
 		Assert.Equal(1000, Settings.player_gold);
 		Assert.True(Shown("select"));
 		Assert.False(Shown("Panel_merchant/give_me_time"));
 
-		Select("show_from_player", 3);
+		Select("bag_3");
 		Game.Press("Button_sell");
-		Select("show_from_merchant", 1);
+		Select("merchant_1");
 		Settings.player_gold = 477;
 		Game.Press("Button_buy_gem");
 		Assert.Equal(477, Settings.player_gold);
@@ -116,7 +115,7 @@ public class ShopTests
 		Assert.True(Shown("equip_icon"));
 		Assert.Equal(GameObject.Find("bag_2").transform.position, GameObject.Find("equip_icon").transform.position);
 
-		Select("show_from_player", 2);
+		Select("bag_2");
 		Game.Press("Button_sell");
 		Assert.Equal(-1, Items.get_item_equip());
 		Assert.Equal(-1, PlayerPrefs.GetInt("rubys_equip"));
@@ -147,7 +146,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void ADigitsOnlyFriendIdIsSavedAndListedAndOneWithALetterRefusedInRed()
+	public void ADigitsOnlyFriendIdIsSavedAndListedAndOneWithALetterOrAnEmptyOneRefusedInRed()
 	{
 		string prefs = Profile("", "");
 		ToTab(prefs, "Button_friends");
@@ -159,11 +158,14 @@ public class ShopTests
 		Assert.Equal("12, 345", Game.Text("Panel_friends/list"));
 		Assert.Equal("Friend added!", Game.Text("event_info"));
 		Assert.Equal(Color.green, Game.Find<UILabel>("event_info").color);
-		Game.Find<UIInput>("Input").text = "12a";
-		Game.Press("Button_add");
-		Assert.Equal("Invalid ID: digits only!", Game.Text("event_info"));
-		Assert.Equal(Color.red, Game.Find<UILabel>("event_info").color);
-		Assert.Equal("12, 345", Game.Text("Panel_friends/list"));
+		foreach (string id in new[] { "12a", "" })
+		{
+			Game.Find<UIInput>("Input").text = id;
+			Game.Press("Button_add");
+			Assert.Equal("Invalid ID: digits only!", Game.Text("event_info"));
+			Assert.Equal(Color.red, Game.Find<UILabel>("event_info").color);
+			Assert.Equal("12, 345", Game.Text("Panel_friends/list"));
+		}
 		Game.Stop();
 
 		ToTab(prefs, "Button_friends");

@@ -9,12 +9,11 @@ public static partial class MenuScene {
 	static GameObject PanelMerchant(GameObject parent) {
 		GameObject go = Scenes.Make("Panel_merchant", parent);
 		PanelMerchantScript panel = go.AddComponent<PanelMerchantScript>();
-		// The slots are chosen by the scene's wiring: show_from_merchant or show_from_player with the slot's number.
 		panel.merchant_bag = new GameObject[8];
 		panel.player_bag = new GameObject[8];
 		for (int i = 0; i < 8; i++) {
-			panel.merchant_bag[i] = Slot("merchant_" + i, go, new Vector3(0.1f * i, 0.2f, 0));
-			panel.player_bag[i] = Slot("bag_" + i, go, new Vector3(0.1f * i, -0.2f, 0));
+			panel.merchant_bag[i] = Slot("merchant_" + i, go, new Vector3(0.1f * i, 0.2f, 0), panel, i, false);
+			panel.player_bag[i] = Slot("bag_" + i, go, new Vector3(0.1f * i, -0.2f, 0), panel, i, true);
 		}
 		panel.select_go = Hidden("select", go);
 		panel.item_selected = new UISprite[] { Scenes.Make("Background_2", panel.select_go).AddComponent<UISprite>(),
@@ -35,12 +34,15 @@ public static partial class MenuScene {
 		return go;
 	}
 
-	/// <summary>A gem slot: its quality background and its button's gem sprite, which PanelMerchantScript sets.</summary>
-	static GameObject Slot(string name, GameObject parent, Vector3 position) {
+	/// <summary>A gem slot: its quality background and its button's gem sprite, which PanelMerchantScript sets; the button shows slot pos.</summary>
+	static GameObject Slot(string name, GameObject parent, Vector3 position, PanelMerchantScript panel, int pos, bool from_player) {
 		GameObject go = Scenes.Make(name, parent);
 		go.transform.localPosition = position;
 		Scenes.Make("Background_2", go).AddComponent<UISlicedSprite>();
-		Button("Button", go, -1);
+		ButtonGemScript button = Button("Button", go, -1).AddComponent<ButtonGemScript>();
+		button.parent = panel;
+		button.pos = pos;
+		button.from_player = from_player;
 		return go;
 	}
 
