@@ -92,7 +92,7 @@ static class Program
 					foreach (UILabel label in go.GetComponents<UILabel>())
 						if (label.enabled && go.activeInHierarchy && Drawn(go)) Console.WriteLine(Path(go) + " = " + label.text);
 				break;
-			case "inspect": Inspect(Locate(arg)); break;
+			case "inspect": Inspect(Locate(string.Join(" ", word, 1, word.Length - 1))); break;
 			case "load": Application.LoadLevel(arg); Engine.Step(); break;
 			case "quit": Engine.quitRequested = true; break;
 			default: Console.WriteLine("! unknown command " + command); break;
@@ -159,7 +159,7 @@ static class Program
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				Console.WriteLine("    " + f.Name + " = " + Show(f.GetValue(c)));
 			foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-				if (p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly.GetName().Name == "Assembly-CSharp")
+				if (p.CanRead && p.GetIndexParameters().Length == 0 && new[] { "Assembly-CSharp", "NGUI" }.Contains(p.DeclaringType.Assembly.GetName().Name))
 				{
 					string shown;
 					try { shown = Show(p.GetValue(c)); } catch (Exception e) { shown = "(" + e.GetBaseException().GetType().Name + ")"; }

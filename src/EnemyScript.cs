@@ -216,6 +216,7 @@ public class EnemyScript : MonoBehaviour {
 		torto_protect = false;
 		is_stun = false;
 		protect = false;
+		block = false; turn_left = false; turn_right = false;
 		
 		gameObject.rigidbody.isKinematic = false;
 	

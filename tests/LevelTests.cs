@@ -156,6 +156,29 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void AMonsterKilledWhileBlockedByACarrierWalksOnceReused()
+	{
+		StartLevel();
+		PortalScript portal = Game.Find<PortalScript>("Portal");
+		EnemyScript carrier = WaitFor(e => e.rubys_ready);
+		EnemyScript blocked = WaitFor(e => !e.rubys_ready && !e.is_dead);
+		carrier.transform.position = blocked.transform.position;
+		Engine.Step();
+		Assert.True(blocked.block);
+		// The singles killed as they come, until the full wave takes the pools from their start.
+		for (EnemyScript[] seen = Walking(); Walking().Length < portal.max_monsters; seen = Walking())
+		{
+			Engine.Step();
+			foreach (EnemyScript enemy in seen) if (!enemy.is_dead) enemy.receiveDamage(1000);
+		}
+		Assert.Contains(blocked, Walking());
+		Vector3 start = blocked.transform.position;
+		Engine.Run(1);
+		Assert.True((blocked.transform.position - start).magnitude > 1);
+		Game.Stop();
+	}
+
+	[Fact]
 	public void VictoryComesOnlyWhenTheLastMonsterOfTheFullWaveIsGone()
 	{
 		StartLevel();
@@ -187,6 +210,7 @@ public class LevelTests
 		PanelEndScript end = EndPanel();
 		Assert.True(end.victory);
 		Assert.True(end.sprite_victory.enabled);
+		Assert.Equal(Vector3.zero, end.button_next.transform.position);
 		Assert.True(stats.nbr_monsters_dead >= 20 - 4);
 		Assert.True(stats.nbr_spell >= stats.nbr_monsters_dead / 3);
 		Assert.Equal(2, settings.player_wave);

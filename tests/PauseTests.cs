@@ -120,7 +120,7 @@ public class PauseTests
 		Assert.Equal(2000, GameObject.Find("Interface").transform.position.x);
 		Assert.Null(GameObject.Find("cooldown_spell3"));
 		Engine.Run(1);
-		Assert.Equal(Vector3.zero, GameObject.Find("Panel_pause").transform.localPosition);
+		Assert.Equal(Vector3.zero, GameObject.Find("Panel_pause/Button_home").transform.position);
 
 		Game.Key(KeyCode.Escape);
 		Assert.Equal(1, Time.timeScale);

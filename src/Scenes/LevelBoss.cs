@@ -22,13 +22,13 @@ public static partial class LevelScene {
 		string[] parts = { "ground_1", "ground_2", "trees" };
 		for (int i = 0; i < parts.Length; i++) {
 			arena.all_element[i] = Scenes.Make(parts[i], map).AddComponent<MeshRenderer>();
-			arena.all_element[i].material = new Material();
+			arena.all_element[i].material = new Material { name = "scene" };
 		}
 		arena.ground_material = new Material[6];
 		for (int i = 0; i < arena.ground_material.Length; i++) {
-			arena.ground_material[i] = new Material();
+			arena.ground_material[i] = new Material { name = "ground_" + (i + 1) };
 		}
-		arena.tree_material = new Material[] { new Material(), new Material() };
+		arena.tree_material = new Material[] { new Material { name = "tree_1" }, new Material { name = "tree_2" } };
 		GameObject circle = Scenes.Make("mana_circle", null);
 		circle.transform.position = centre;
 		// Shown in BossProjectilesScript's mana_circle state only, which no phase goes to.

@@ -9,7 +9,6 @@ public static partial class LevelScene {
 	static GameObject EndPanel() {
 		GameObject go = Scenes.Make("Panel_end", null);
 		go.AddComponent<UIPanel>();
-		Slide(go, new Vector3(0, 800, 0), Vector3.zero);
 		PanelEndScript end = go.AddComponent<PanelEndScript>();
 		end.calcul_bonus = go.AddComponent<CalculBonusScript>();
 		end.Panel_game = GameObject.Find("Panel_game").transform;
@@ -19,10 +18,6 @@ public static partial class LevelScene {
 
 		GameObject results = Scenes.Make("area_results", go);
 		GameObject quests = Scenes.Make("area_quests", go);
-		end.slide_panel = new TweenPosition[] {
-			Slide(results, new Vector3(-600, 0, 0), Vector3.zero),
-			Slide(quests, new Vector3(600, 0, 0), Vector3.zero)
-		};
 		end.label_monsters = Label("label_monsters", results, "");
 		end.labe_rubys = Label("label_rubys", results, "");
 		end.label_quests = Label("label_quests", results, "");
@@ -46,6 +41,10 @@ public static partial class LevelScene {
 			end.refresh_new_quest[2 * i + 1] = Slide(end.label_quest[i + 3].gameObject, shown - new Vector3(800, 0, 0), shown);
 			end.quest_valid[i] = Sprite("quest_valid_" + (i + 1), quests);
 		}
+		end.slide_panel = new TweenPosition[] {
+			Slide(results, new Vector3(-600, 0, 0), Vector3.zero),
+			Slide(quests, new Vector3(600, 0, 0), Vector3.zero)
+		};
 
 		GameObject loot = Scenes.Make("area_rubys", go);
 		end.loot_rubys = loot.AddComponent<AreaRubysScript>();
@@ -74,6 +73,7 @@ public static partial class LevelScene {
 		end.button_next = Scenes.Make("button_next", go);
 		end.button_next.AddComponent<ButtonNextPanelEndScript>();
 		end.button_next.SetActive(false);
+		Slide(go, new Vector3(0, 800, 0), Vector3.zero);
 		return go;
 	}
 }

@@ -26,7 +26,6 @@ public static partial class LevelScene {
 		life.sprif_scale = Pop(life.sprif_sprite.gameObject);
 
 		GameObject panel = Scenes.Make("Panel_pause", null);
-		Slide(panel, new Vector3(0, 800, 0), Vector3.zero);
 		PauseScript pause = panel.AddComponent<PauseScript>();
 		pause.label_tab = new UILabel[3];
 		pause.sprite_valid_tab = new UISprite[3];
@@ -36,6 +35,7 @@ public static partial class LevelScene {
 			pause.sprite_valid_tab[i] = Sprite("pause_valid_" + (i + 1), panel);
 		}
 		NguiButton("Button_home", panel, "home").AddComponent<HomeScript>();
+		Slide(panel, new Vector3(0, 800, 0), Vector3.zero);
 
 		ButtonPauseScript button = NguiButton("Button_pause", hud, "pause").AddComponent<ButtonPauseScript>();
 		button.panel_pause = panel;
