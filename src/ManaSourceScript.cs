@@ -2,9 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The mana source ("AURA") on "mana_source_generator". Every time_between seconds while
-/// auto_spawn is set, or at once on go_spawn, the aura appears at a random x on the player's line
-/// for duration seconds. While the player stands within radius of it, mana regenerates regen_multi
+/// The mana source ("AURA") on "mana_source_generator". Every time_between seconds, or at once on
+/// go_spawn, the aura appears at a random x on the player's line for duration seconds. While the player stands within radius of it, mana regenerates regen_multi
 /// times as fast with the mana particles playing; each stay counts a rune_mana.
 /// </summary>
 public class ManaSourceScript : MonoBehaviour {
@@ -16,7 +15,6 @@ public class ManaSourceScript : MonoBehaviour {
 	public float time_between = 20f;
 	public float duration = 8f;
 	public int regen_multi = 3;
-	public bool auto_spawn = true;
 
 	private LifeManaScript life_mana;
 	private StatsScript stats;
@@ -34,7 +32,7 @@ public class ManaSourceScript : MonoBehaviour {
 	}
 
 	void Update () {
-		if (auto_spawn && can_spawn && !end) {
+		if (can_spawn && !end) {
 			StartCoroutine(wait_spawn());
 		}
 		// Distance on the ground only.

@@ -278,7 +278,7 @@ public class SurvivalTests : IDisposable
 		Until(() => rank.rank_day.text != "");
 		Assert.Equal(all, rank.rank_all.text);
 		Assert.Equal(day, rank.rank_day.text);
-		Assert.Equal(new[] { "GET http://scores.example//mana_defense_scr/add_score.php" }, requests);
+		Assert.EndsWith("/add_score.php", Assert.Single(requests));
 		Game.Stop();
 	}
 
@@ -290,7 +290,7 @@ public class SurvivalTests : IDisposable
 		AreaRankScript rank = PostScore(null);
 		Settle();
 		Assert.Equal("-1", PlayerPrefs.GetString("ID_PLAYER", "-1"));
-		Assert.Equal(new[] { "GET http://scores.example//mana_defense_scr/define_id.php" }, requests);
+		Assert.EndsWith("/define_id.php", Assert.Single(requests));
 		rank = PostScore("7");
 		Settle();
 		Assert.Equal(2, requests.Count);

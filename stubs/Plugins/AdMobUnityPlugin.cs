@@ -1,18 +1,14 @@
 // Stand-in for the AdMob ad plugin (ButtonPauseScript shows a banner while paused). No ad is
-// fetched or drawn: it keeps what would be shown (the banner's position, its type, whether it is
-// shown) and logs each call.
+// fetched or drawn: it keeps what would be shown (the banner's type, whether it is shown) and logs
+// each call.
 using UnityEngine;
 
 public static class AdMobUnityPlugin {
 
-	public static string HorizontalPosition { get; private set; }
-	public static string VerticalPosition { get; private set; }
 	public static string BannerType { get; private set; }
 	public static bool Shown { get; private set; }
 
 	public static void SetPosition(string horizontal, string vertical) {
-		HorizontalPosition = horizontal;
-		VerticalPosition = vertical;
 		Debug.Log("AdMob: banner position " + horizontal + " " + vertical);
 	}
 
@@ -23,7 +19,7 @@ public static class AdMobUnityPlugin {
 
 	public static void ShowAds() {
 		Shown = true;
-		Debug.Log("AdMob: show banner " + BannerType + " at " + HorizontalPosition + " " + VerticalPosition);
+		Debug.Log("AdMob: show banner " + BannerType);
 	}
 
 	public static void HideAds() {

@@ -1,6 +1,5 @@
-// Stand-in for the game's online score server: the two pages AreaRankScript calls at
-// http://scores.example//mana_defense_scr/. define_id.php registers a player and answers its new
-// numeric ID; add_score.php records a score and answers its all-time and today's ranks on that map
+// Stand-in for the game's online score server: the two pages AreaRankScript's URLs name.
+// define_id.php registers a player and answers its new numeric ID; add_score.php records a score and answers its all-time and today's ranks on that map
 // as "all@day". Each checks the request's hash as AreaRankScript makes it (MD5 of the fields in
 // the script's order, then the key given at start) and answers a bad one with a text that is not
 // digits. It listens on 127.0.0.1 only and takes the player's requests through http_proxy, so a

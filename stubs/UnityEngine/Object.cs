@@ -144,7 +144,6 @@ namespace UnityEngine
 
 		/// <summary>The first active object of that name in creation order; "a/b" walks a path of names.</summary>
 		public static GameObject Find(string name) { return Engine.Find(name); }
-		public static GameObject FindWithTag(string tag) { return Engine.FindWithTag(tag); }
 	}
 
 	public class Component : Object

@@ -131,7 +131,6 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point;
-		public Collider otherCollider;
 	}
 
 	public class Collision
@@ -140,20 +139,17 @@ namespace UnityEngine
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct RaycastHit
 	{
 		public float distance;
-		public Vector3 point;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~4;
 		static Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>();
 
 		internal static void Reset() { touching.Clear(); }
@@ -190,14 +186,11 @@ namespace UnityEngine
 			return best - s.worldRadius;
 		}
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, DefaultRaycastLayers); }
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
 			return Colliders(layerMask).Where(c => c.Distance(position) <= radius).ToArray();
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { RaycastHit hit; return Linecast(start, end, out hit, layerMask); }
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
 		/// <summary>The first collider of the mask that the segment from start to end meets.</summary>
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
 		{
@@ -212,7 +205,7 @@ namespace UnityEngine
 					float t = i / (float)steps;
 					if (c.Distance(start + (end - start) * t) > 0) continue;
 					float d = t * length;
-					if (d < best) { best = d; hitInfo = new RaycastHit { distance = d, point = start + (end - start) * t, collider = c }; }
+					if (d < best) { best = d; hitInfo = new RaycastHit { distance = d, collider = c }; }
 					break;
 				}
 			}
@@ -277,8 +270,8 @@ namespace UnityEngine
 			}
 			string name = enter ? "OnCollisionEnter" : "OnCollisionExit";
 			Vector3 point = (a.ClosestPoint(b.worldCenter) + b.ClosestPoint(a.worldCenter)) / 2;
-			Engine.SendMessage(a.gameObject, name, new Collision { collider = b, contacts = new[] { new ContactPoint { point = point, otherCollider = b } } });
-			Engine.SendMessage(b.gameObject, name, new Collision { collider = a, contacts = new[] { new ContactPoint { point = point, otherCollider = a } } });
+			Engine.SendMessage(a.gameObject, name, new Collision { collider = b, contacts = new[] { new ContactPoint { point = point } } });
+			Engine.SendMessage(b.gameObject, name, new Collision { collider = a, contacts = new[] { new ContactPoint { point = point } } });
 		}
 	}
 }

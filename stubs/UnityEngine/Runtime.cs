@@ -279,7 +279,6 @@ namespace UnityEngine
 			});
 		}
 
-		public bool isDone { get { return done; } }
 		internal void Finish() { if (request != null) request.Wait(); }
 		public string text { get { return done ? body ?? "" : ""; } }
 		public string error { get { return done ? failure : null; } }
