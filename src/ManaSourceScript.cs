@@ -3,8 +3,9 @@ using System.Collections;
 
 /// <summary>
 /// The mana source ("AURA") on "mana_source_generator". Every time_between seconds, or at once on
-/// go_spawn, the aura appears at a random x on the player's line for duration seconds. While the player stands within radius of it, mana regenerates regen_multi
-/// times as fast with the mana particles playing; each stay counts a rune_mana.
+/// go_spawn, the aura appears at a random x on the player's line for duration seconds. While the
+/// player stands within radius of it, mana regenerates regen_multi times as fast with the mana
+/// particles playing; each stay counts a rune_mana.
 /// </summary>
 public class ManaSourceScript : MonoBehaviour {
 

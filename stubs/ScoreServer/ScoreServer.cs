@@ -1,10 +1,11 @@
 // Stand-in for the game's online score server: the two pages AreaRankScript's URLs name.
-// define_id.php registers a player and answers its new numeric ID; add_score.php records a score and answers its all-time and today's ranks on that map
-// as "all@day". Each checks the request's hash as AreaRankScript makes it (MD5 of the fields in
-// the script's order, then the key given at start) and answers a bad one with a text that is not
-// digits. It listens on 127.0.0.1 only and takes the player's requests through http_proxy, so a
-// request line holds the absolute URL (a plain path is taken too). Scores are kept in memory, or
-// also in the --data file, one line each, read back at start.
+// define_id.php registers a player and answers its new numeric ID; add_score.php records a score
+// and answers its all-time and today's ranks on that map as "all@day". Each checks the request's
+// hash as AreaRankScript makes it (MD5 of the fields in the script's order, then the key given at
+// start) and answers a bad one with a text that is not digits. It listens on 127.0.0.1 only and
+// takes the player's requests through http_proxy, so a request line holds the absolute URL (a
+// plain path is taken too). Scores are kept in memory, or also in the --data file, one line each,
+// read back at start.
 //   dotnet run --project stubs/ScoreServer -- --port 8765 --key YOUR_SECRET_KEY [--data FILE]
 using System;
 using System.Collections.Generic;
