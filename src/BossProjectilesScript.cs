@@ -248,7 +248,12 @@ public class BossProjectilesScript : MonoBehaviour
 				pool_explosion[pos].transform.position = all_ground_target_2[pos].transform.position;
 			}
 
-			TweenPosition temp_tween = pool_explosion[pos].AddComponent<TweenPosition>();
+			// Each bolt keeps the one tween it was given, replayed on every wave.
+			TweenPosition temp_tween = pool_explosion[pos].GetComponent<TweenPosition>();
+			if (temp_tween == null)
+			{
+				temp_tween = pool_explosion[pos].AddComponent<TweenPosition>();
+			}
 			// Each bolt rises from 1 unit below its target to 8 above, e.g. target y = 0 tweens
 			// from -1 to 8.
 			temp_tween.from = new Vector3(pool_explosion[pos].transform.position.x,
@@ -258,6 +263,8 @@ public class BossProjectilesScript : MonoBehaviour
 										pool_explosion[pos].transform.position.y + 8f,
 								  		pool_explosion[pos].transform.position.z);
 			temp_tween.method = UITweener.Method.EaseOut;
+			temp_tween.Reset();
+			temp_tween.Play(true);
 
 			pool_explosion[pos].SetActive(true);
 			script_explosion[pos].restart();

@@ -50,11 +50,11 @@ public class CharacterScript : MonoBehaviour {
     }
     // Use this for initialization
     void Start () {
-		// save_speed is taken before the light bonus is applied.
-		save_speed = speed;
+		// save_speed is taken after the light bonus, so a speed boost ends on the bonus speed.
 		if(settings.get_value_spells(9,GameSettingsScript.spells.light)){
 			speed *= 1.3f;
 		}
+		save_speed = speed;
     }
     
     // Update is called once per frame

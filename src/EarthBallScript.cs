@@ -132,7 +132,8 @@ public class EarthBallScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets a reused ball. chance_to_stun returns to 20 because a crit may have raised it to 60.
+    /// Resets a reused ball. chance_to_stun returns to 20 because a crit may have raised it to 60,
+    /// and a charge step left pending when the ball was hidden no longer blocks charging.
     /// </summary>
     public void restart()
     {
@@ -143,6 +144,8 @@ public class EarthBallScript : MonoBehaviour
         particles_emitter.Clear();
         myTrail.enabled = true;
         load = 0;
+        fully_charge = false;
+        can_load = true;
         myCollider.enabled = true;
         cube.SetActive(true);
         particles.Play();
@@ -312,7 +315,7 @@ public class EarthBallScript : MonoBehaviour
         }
         if (settings.get_value_spells(3, GameSettingsScript.spells.rock))
         {
-            special_spell.transform.localScale += new Vector3(0.5f, 0.5f, 0.5f);
+            special_spell.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
             special_spell.transform.position += new Vector3(0, 2f, 0);
         }
         else

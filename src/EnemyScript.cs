@@ -148,7 +148,8 @@ public class EnemyScript : MonoBehaviour {
 		if(GameObject.Find("__dps_calculator"))
 		dps = GameObject.Find("__dps_calculator").GetComponent<DpsCalculatorScript>();
 	
-		// Inspector speed. Every speed restore returns to this value or to half of it.
+		// Inspector speed. The block and cast restores return to it, or to two thirds of it while
+		// frosted.
 		save_speed = speed;
 		
 		enemy = GetComponentInChildren<FrostEnemyScript>();
@@ -215,6 +216,7 @@ public class EnemyScript : MonoBehaviour {
 		immobile = false;
 		torto_protect = false;
 		is_stun = false;
+		is_frost = false;
 		protect = false;
 		block = false; turn_left = false; turn_right = false;
 		
@@ -393,7 +395,7 @@ public class EnemyScript : MonoBehaviour {
 
 				if(direction.magnitude <= 20)
 				{
-					if(speed != 0 && rubys_ready == false)
+					if(!immobile && rubys_ready == false)
 					{
 						StartCoroutine("cour_restor_speed");
 						StartCoroutine(vaudo_start_casting());
@@ -471,6 +473,8 @@ public class EnemyScript : MonoBehaviour {
 		yield return new WaitForSeconds(2.0f);
 		if(vaudo_cast.enabled == true)
 		{
+			// The cast went through, so the fallback restore must not undo the carrying slow.
+			StopCoroutine("cour_restor_speed");
 			animation_speed.start_anim();
 			immobile = false;
 			back_to_portal();
@@ -744,12 +748,12 @@ public class EnemyScript : MonoBehaviour {
 				turn_left = false;
 			
 				// temp_speed is set to -1 after use, so a value of 1 or less means no speed was
-				// saved.
+				// saved. Doubling undoes the halving and keeps a frost that began meanwhile.
 				if(temp_speed > 1)
 				{
-					speed = temp_speed;
+					speed = speed * 2;
 				}else if(is_frost == true){
-					speed = save_speed/2;
+					speed = save_speed - save_speed/3;
 				}else{
 					speed = save_speed;
 				}
@@ -777,7 +781,7 @@ public class EnemyScript : MonoBehaviour {
 		immobile = false;
 		
 		if(is_frost == true){
-			speed = save_speed/2;
+			speed = save_speed - save_speed/3;
 		}else{
 			speed = save_speed;
 		}
@@ -798,9 +802,11 @@ public class EnemyScript : MonoBehaviour {
 	
 	public void frost(float time_frost)
 	{
-		// Frost cuts speed by a third: save_speed 6 gives 4.
-		speed = save_speed - save_speed/3;
-		StartCoroutine(restore_speed(time_frost));
+		// Frost cuts the current speed by a third, once: 6 gives 4. A new frost restarts the timer.
+		if(!is_frost)
+		speed = speed - speed/3;
+		StopCoroutine("restore_speed");
+		StartCoroutine("restore_speed", time_frost);
 		is_frost = true;
 		enemy.frost(time_frost);
 	}
@@ -808,7 +814,8 @@ public class EnemyScript : MonoBehaviour {
 	IEnumerator restore_speed(float time_frost)
 	{
 		yield return new WaitForSeconds(time_frost);
-		speed = save_speed;
+		// Gives back the third, keeping what carrying or a sidestep changed meanwhile.
+		speed = speed + speed/2;
 		is_frost = false;
 	}
 	

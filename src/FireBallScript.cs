@@ -164,7 +164,7 @@ public class FireBallScript : MonoBehaviour {
 			speed *= -1;
 		}
 		ready = false;
-		collider_radius = 5;
+		collider_radius = settings.get_value_spells(8, GameSettingsScript.spells.fire) ? 5 * 1.3f : 5;
 		special = false;
 		sphere.localScale = new Vector3 (1, 1, 1);
 		myTrail.enabled = true;
@@ -175,7 +175,8 @@ public class FireBallScript : MonoBehaviour {
 	}
 
 	private void  damage_collider ( Collider c,   float tmp_damage  ){
-		if (gameObject.activeSelf)
+		// An enemy that is already dead takes nothing, so its kill sets off no second splash.
+		if (gameObject.activeSelf && !c.GetComponent<EnemyScript>().is_dead)
 		{
 			if(crit) // if crit == true
 			{
@@ -213,6 +214,7 @@ public class FireBallScript : MonoBehaviour {
 
 	private void explode_enemy (float l) {
 		// Centred on the fireball, not on the dead enemy. A kill here can set off another splash.
+		// damage_collider starts each enemy's burn.
 		Collider[] collider2 = Physics.OverlapSphere(transform.position, 5, 256); // 256 == enemy
 		float dmg = damage;
 		if (l!=0){
@@ -223,7 +225,6 @@ public class FireBallScript : MonoBehaviour {
 		}
 		foreach (Collider c in collider2){
 		damage_collider(c, dmg);
-		StartCoroutine(DOT(c)); // Do damage over 2 seconds
 		}
 	}
 

@@ -840,15 +840,15 @@ public class GameSettingsScript : MonoBehaviour {
         set
         {
             // Past the threshold, the remainder is passed back through this same setter, so a
-            // large gain can cascade into several level-ups. Every pass compares against exp_req
-            // for the level in force when it runs. Each pass raises the level by one and sets
-            // level_up for the caller to notice.
+            // large gain can cascade into several level-ups. Each pass takes off exp_req for the
+            // level in force, raises the level by one before the next pass and sets level_up for
+            // the caller to notice.
             if (value >= get_value_player(values.exp_req))
             {
-                this.player_curr_exp = value - get_value_player(values.exp_req);
-              
+                value -= get_value_player(values.exp_req);
                 this.player_level++;
                 level_up = true;
+                this.player_curr_exp = value;
             }
             else
                 curr_exp = value;

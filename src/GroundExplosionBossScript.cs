@@ -55,6 +55,8 @@ public class GroundExplosionBossScript : MonoBehaviour {
 		ground.SetActive (false);
 		yield return new WaitForSeconds(0.5f);
 		explosion.Stop();
+		// No exit comes with the deactivation, so a player inside is let go here.
+		player_inside = false;
 		gameObject.SetActive(false);
 	}
 

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Damages and freezes every enemy within radius 5. Kills may drop pooled frost areas or ice cubes.
+/// Damages and freezes every enemy within its sphere collider's radius. Kills may drop pooled frost
+/// areas or ice cubes.
 /// </summary>
 public class IceBallExplosionScript : MonoBehaviour {
 
@@ -45,7 +46,7 @@ public class IceBallExplosionScript : MonoBehaviour {
 	}
 
 	public void explode () {
-		collider = Physics.OverlapSphere(transform.position, 5, 256); // 256 == enemy
+		collider = Physics.OverlapSphere(transform.position, GetComponent<SphereCollider>().radius, 256); // 256 == enemy
 		particles_emitter.Play();
 		particles_emitte2.Play();
 
@@ -64,13 +65,13 @@ public class IceBallExplosionScript : MonoBehaviour {
 	private void damage_collider (Collider other, float tmp_damage) {
 		if (other.GetComponent<EnemyScript>()) // Is enemy ?
 		{
+			float frost = frost_duration;
 			if (other.GetComponent<EnemyScript>().more_than_50life())
 			{
 				if (settings.get_value_spells(4, GameSettingsScript.spells.ice))
 				{
-					// Kept on the field, so every enemy above half life lengthens the freeze for
-					// later enemies too: 2 s becomes 3, then 4.5.
-					frost_duration *= 1.5f;
+					// Only this enemy's freeze is lengthened: 2 s becomes 3.
+					frost *= 1.5f;
 				}
 				// Range over 0–100; 50 of 101 values pass.
 				if (settings.get_value_spells(5, GameSettingsScript.spells.ice) && Random.Range(0,101)>50)
@@ -94,7 +95,7 @@ public class IceBallExplosionScript : MonoBehaviour {
 			}
 
 			// Freeze is sent after the damage, so it reaches even enemies the hit just killed.
-			other.SendMessageUpwards("frost", frost_duration, SendMessageOptions.DontRequireReceiver);
+			other.SendMessageUpwards("frost", frost, SendMessageOptions.DontRequireReceiver);
 
 			if (other.GetComponent<EnemyScript>() && other.GetComponent<EnemyScript>().is_dead && settings.get_value_spells(0, GameSettingsScript.spells.ice))
 			{
@@ -103,7 +104,7 @@ public class IceBallExplosionScript : MonoBehaviour {
 				pool_effect[pos_effect].transform.position = other.transform.position;
 				pool_effect[pos_effect].SetActive(true);
 				// Set after activation; the area's Start reads it later that frame.
-				pool_effect[pos_effect].GetComponentInChildren<FrostAreaScript>().frost_duration = frost_duration;
+				pool_effect[pos_effect].GetComponentInChildren<FrostAreaScript>().frost_duration = frost;
 				pos_effect++;
 				// Wraps to 0 and reuses the oldest slot even if it is still showing.
 				if (pos_effect >= pool_effect.Length){
@@ -114,7 +115,7 @@ public class IceBallExplosionScript : MonoBehaviour {
 			{
 				pool_effect[pos_effect].transform.position = other.transform.position;
 				pool_effect[pos_effect].SetActive(true);
-				pool_effect[pos_effect].GetComponentInChildren<IceCubeScript>().frost_duration = frost_duration;
+				pool_effect[pos_effect].GetComponentInChildren<IceCubeScript>().frost_duration = frost;
 				pos_effect++;
 				if (pos_effect >= pool_effect.Length){
 					pos_effect = 0;

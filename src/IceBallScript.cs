@@ -18,7 +18,6 @@ public class IceBallScript : MonoBehaviour {
 	public GameObject explosion;
 
 	private float save_damage;
-	private float save_frost;
 	private float calculate_dmg;
 	private IceBallExplosionScript explosion_script;
 	private GameSettingsScript settings;
@@ -39,8 +38,6 @@ public class IceBallScript : MonoBehaviour {
 		// with upgrade 1, else frost areas (upgrade 0).
 		explosion = Instantiate(explosion) as GameObject;
 		explosion_script = explosion.GetComponent<IceBallExplosionScript>();
-		// The freeze as the explosion's Awake set it; upgrade 4 lengthens it for one explosion only.
-		save_frost = explosion_script.frost_duration;
 		explosion_script.pool_effect = new GameObject[5];
 		for (int i = 0; i < explosion_script.pool_effect.Length; i++)
 		{
@@ -103,7 +100,6 @@ public class IceBallScript : MonoBehaviour {
 			explosion.SetActive(true);
 			explosion_script.damage = damage;
 			explosion_script.crit = crit;
-			explosion_script.frost_duration = save_frost;
 			explosion_script.explode();
 			// Only stops and hides the ball; active_false deactivates it later.
 			myTrail.enabled = false;

@@ -24,7 +24,10 @@ public class ItemGeneratorScript : MonoBehaviour {
         // Only the object named "__Item_generator" is kept, so a copy placed in a reloaded scene
         // removes itself instead of running twice.
         if (GameObject.Find("__Item_generator") != gameObject)
+        {
             DestroyObject(gameObject);
+            return;
+        }
 
         DontDestroyOnLoad(transform.gameObject);
 

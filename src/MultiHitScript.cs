@@ -25,10 +25,11 @@ public class MultiHitScript : MonoBehaviour {
     public void  hit()
     {
         nbr_hit++;
-        // A single hit shows nothing and starts no timer, so the count stays at 1 until the next
-        // hit.
+        // A single hit shows nothing; its 0.2 s window counts only a hit that follows within it.
         if (nbr_hit == 1)
         {
+            StopCoroutine("reset_hit");
+            StartCoroutine("reset_hit");
         }
         else if (nbr_hit >= 2 && nbr_hit >= save_hit)
         {

@@ -484,13 +484,14 @@ public class PortalScript : MonoBehaviour {
 	IEnumerator wait_end_of_frame(Collider other){
 		yield return new WaitForEndOfFrame();
 
-		// Each arriving monster costs one ruby and is removed; at 0 the round is lost and the
-		// count clamps at 0.
+		// Each arriving monster costs one ruby and is removed; at 0 the round is lost, once, and
+		// the count clamps at 0.
 		nbr_rubys--;
 		monster_appear.position = new Vector3(other.transform.position.x, other.transform.position.y + 4, other.transform.position.z);
 		monster_appear_effect.pos = 0;
 		if(nbr_rubys <= 0){
 			
+			if(!end_of_wave)
 			call_end(false);
 			nbr_rubys = 0;
 		}

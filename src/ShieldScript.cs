@@ -72,10 +72,12 @@ public class ShieldScript : MonoBehaviour
 
     private void reset_pos_projectile()
     {
-        // Indexes 0 to 2 directly, so the pool must hold at least three shields.
+        // Places the first three slots; a smaller pool places the ones it has.
         pool_shield[0].transform.position = new Vector3(this.gameObject.transform.position.x + 0.440f, 3.0f, this.gameObject.transform.position.z + 2f);
-        pool_shield[1].transform.position = new Vector3(this.gameObject.transform.position.x + 2f, 3.0f, this.gameObject.transform.position.z - 1.700f);
-        pool_shield[2].transform.position = new Vector3(this.gameObject.transform.position.x - 2f, 3.0f, this.gameObject.transform.position.z - 1.30f);
+        if (max_shield > 1)
+            pool_shield[1].transform.position = new Vector3(this.gameObject.transform.position.x + 2f, 3.0f, this.gameObject.transform.position.z - 1.700f);
+        if (max_shield > 2)
+            pool_shield[2].transform.position = new Vector3(this.gameObject.transform.position.x - 2f, 3.0f, this.gameObject.transform.position.z - 1.30f);
      }
     // Use this for initialization
     void Start()

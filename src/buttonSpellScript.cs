@@ -226,9 +226,9 @@ public class buttonSpellScript : MonoBehaviour
 					{
 						if (GetComponent<GUITexture>().HitTest (t.position))
 						{
-							// This stores the touch's position in this frame's touch list, not a
-							// finger id.
-							save_pos_touch = i;
+							// The finger, not its place in this frame's touch list, which shifts
+							// when another finger lifts.
+							save_pos_touch = t.fingerId;
 
 							guiTexture.color = over_color;
 						}
@@ -236,10 +236,10 @@ public class buttonSpellScript : MonoBehaviour
 					
 					if (t.phase == TouchPhase.Stationary)
 					{
-						// A stationary touch that has left the button, at the index recorded
+						// A stationary touch that has left the button, by the finger recorded
 						// above, releases the special shot. The shot costs 15 mana, while a normal
 						// cast is checked with 0.
-						if(!GetComponent<GUITexture>().HitTest (t.position) && save_pos_touch == i)
+						if(!GetComponent<GUITexture>().HitTest (t.position) && save_pos_touch == t.fingerId)
 						{
 							if(life_mana.mana_available(15) == true)
 							{

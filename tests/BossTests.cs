@@ -125,6 +125,8 @@ public class BossTests
 		Assert.Equal("80/100", Life());
 		Engine.Run(2);
 		Assert.Equal("80/100", Life());
+		// Each bolt keeps one tween through the waves.
+		Assert.Single(GameObject.Find("ground_bolt(Clone)").GetComponents<TweenPosition>());
 		Engine.Run(11);
 		Assert.NotEqual(BossProjectilesScript.state.rain, boss.curr_state);
 		Assert.Null(GameObject.Find("ground_bolt(Clone)"));

@@ -80,6 +80,14 @@ public class LevelTests
 
 		PortalScript portal = Game.Find<PortalScript>("Portal");
 		while (!portal.end_of_wave) Engine.Step();
+		// A stone carried into the portal in the second before the end panel ends nothing again.
+		int played = settings.player_played_normal;
+		EnemyScript late = Walking().First();
+		late.back_to_portal();
+		late.transform.position = portal.transform.position;
+		Engine.Run(0.2f);
+		Assert.False(late.gameObject.activeSelf);
+		Assert.Equal(played, settings.player_played_normal);
 		Assert.Equal("0", Game.Text("nbr_rubys"));
 		Assert.Equal("0/6", Game.Text("label_wave"));
 		PanelEndScript end = EndPanel();
@@ -94,7 +102,7 @@ public class LevelTests
 	{
 		foreach (int wave in new[] { 2, 3 })
 		{
-			StartLevel(",\"wave\":" + wave);
+			StartLevel(",\"wave\":" + wave + ",\"mana_stone_slow_level\":2");
 			Assert.Equal(wave == 2 ? "dirko" : "vaudo", Game.Text("meet_name"));
 			Engine.Run(4.8f);
 			Assert.Empty(Walking());
@@ -103,7 +111,8 @@ public class LevelTests
 			Assert.Null(GameObject.Find("meet"));
 			if (wave == 3)
 			{
-				// A vaudo stops short of its crystal and channels, its animation frozen, then carries.
+				// A vaudo stops short of its crystal and channels, its animation frozen, then carries,
+				// 10% slower at slow level 2.
 				EnemyScript vaudo = WaitFor(e => e.immobile);
 				Animator body = vaudo.transform.Find("fbxtest").GetComponent<Animator>();
 				Assert.Equal(StatsScript.Monsters.vaudo, vaudo.value);
@@ -111,6 +120,8 @@ public class LevelTests
 				Assert.True(vaudo.transform.Find("cast").GetComponent<LineRenderer>().enabled);
 				Assert.Same(vaudo, WaitFor(e => e == vaudo && e.rubys_ready));
 				Assert.Equal(1, body.speed);
+				Engine.Run(1.5f);
+				Assert.Equal(4.5f, vaudo.speed, 3);
 			}
 			var kinds = new System.Collections.Generic.HashSet<StatsScript.Monsters>();
 			PortalScript portal = Game.Find<PortalScript>("Portal");
@@ -274,6 +285,13 @@ public class LevelTests
 		Assert.Equal("Level 2", Game.Text("Label_lvl"));
 		Assert.Equal(settings.player_curr_exp + " / 200", Game.Text("label_curr_exp"));
 		Assert.NotNull(GameObject.Find("level_up_particles(Clone)"));
+		Game.Stop();
+
+		// 290 of 100: level 2 takes 100 of it, level 3 the next 200.
+		End(",\"curr_exp\":290", true);
+		settings = Game.Find<GameSettingsScript>("__GameSettings");
+		Assert.Equal(3, settings.player_level);
+		Assert.Equal(290 + 40 + stones * 2 - 300, settings.player_curr_exp);
 		Game.Stop();
 	}
 

@@ -152,6 +152,17 @@ public class SpellTests
 	public void OneBallHittingThreeMonstersCountsADoubleAndATripleHit()
 	{
 		StatsScript stats = StartLevel("rock", "ice");
+		// Two single hits a second apart are no double hit.
+		EnemyScript lone = Dirko(-68, 14);
+		for (int i = 0; i < 2; i++)
+		{
+			Game.Key(KeyCode.E, 1);
+			HitOn(lone);
+			Engine.Run(1);
+		}
+		Assert.Equal(0, stats.nbr_double_hit);
+		lone.receiveDamage(1000);
+		Engine.Run(0.3f);
 		Dirko(-70, 14);
 		Dirko(-66, 14);
 		EnemyScript struck = Dirko(-68, 14);
@@ -236,7 +247,7 @@ public class SpellTests
 	[Fact]
 	public void TimedBoostsOfKillsLastThreeSecondsWithoutCompounding()
 	{
-		StartLevel("fire", "light", NoCrit + ",\"lvl_power\":10,\"fire1\":1,\"light1\":1");
+		StartLevel("fire", "light", NoCrit + ",\"lvl_power\":10,\"fire1\":1,\"light1\":1,\"light9\":1");
 		GameSettingsScript settings = Game.Find<GameSettingsScript>("__GameSettings");
 		CharacterScript player = Game.Find<CharacterScript>("Player");
 		// Fire 1: two kills at once give one power level.
@@ -245,16 +256,82 @@ public class SpellTests
 		Game.Key(KeyCode.E, 1);
 		HitOn(victim);
 		Assert.Equal(1, settings.player_bonus_damage);
-		// Light 1: two kills at once make the player 50% faster, once.
+		// Light 1: two kills at once make the player 50% faster, once, on light 9's 30% more.
 		Engine.Run(0.4f);
 		Dirko(-66, 1);
 		victim = Dirko(-68, 1);
 		Game.Touch("ButtonB", false, 1);
 		HitOn(victim);
-		Assert.Equal(30, player.speed);
+		Assert.Equal(39, player.speed, 3);
 		Engine.Run(3.1f);
 		Assert.Equal(0, settings.player_bonus_damage);
-		Assert.Equal(20, player.speed);
+		Assert.Equal(26, player.speed, 3);
+		Game.Stop();
+	}
+
+	[Theory]
+	[InlineData("fire", ",\"fire8\":1")]
+	[InlineData("ice", ",\"ice2\":1")]
+	public void FireAndIceTreesWidenTheirBlastsBy30Percent(string school, string upgrade)
+	{
+		StartLevel(school, school == "ice" ? "fire" : "ice", NoCrit + upgrade);
+		EnemyScript struck = Dirko(-68, 14), far = Dirko(-62, 14);
+		Game.Key(KeyCode.E, 1);
+		HitOn(struck);
+		Assert.Equal(struck.health, far.health);
+		Game.Stop();
+	}
+
+	[Fact]
+	public void EachFreezeCutsAThirdOnceForItsOwnTimeAndGivesItBackOnTheCarryingSlow()
+	{
+		// Ice 4: monsters above half life are frozen 2 s half as long again, each 3 s.
+		StartLevel("ice", "fire", NoCrit + ",\"ice4\":1,\"mana_stone_slow_level\":2");
+		EnemyScript first = Dirko(-68, 14), second = Dirko(-66, 14);
+		Game.Key(KeyCode.E, 1);
+		HitOn(first);
+		Engine.Run(3.1f);
+		foreach (EnemyScript enemy in new[] { first, second })
+		{
+			FrostEnemyScript frost = enemy.GetComponentInChildren<FrostEnemyScript>();
+			Assert.Same(frost.materials[0], frost.GetComponent<Renderer>().sharedMaterial);
+		}
+
+		// A monster of speed 6 held in place, frozen, then carrying a stone (slow level 2: 10%),
+		// frozen again 1 s later.
+		first.save_speed = first.speed = 6;
+		first.immobile = true;
+		Game.Key(KeyCode.E, 1);
+		HitOn(first);
+		Assert.Equal(4, first.speed, 3);
+		Engine.Run(1);
+		first.back_to_portal();
+		Game.Key(KeyCode.E, 1);
+		HitOn(first);
+		Assert.Equal(3.6f, first.speed, 3);
+		Engine.Run(2.2f);
+		Assert.Equal(3.6f, first.speed, 3);
+		Engine.Run(1);
+		Assert.Equal(5.4f, first.speed, 3);
+		Game.Stop();
+	}
+
+	[Fact]
+	public void Rock3RaisesTheSameSpecialWallHalfAsBigAgainEachTimeItsBallComesRound()
+	{
+		StartLevel("rock", "ice", NoCrit + ",\"rock3\":1");
+		Game.Touch("ButtonA", true, 1);
+		Transform wall = Active<EarthSpecialScript>().Single().transform.parent;
+		// The pool of 20 balls comes round to the first one.
+		for (int i = 0; i < 19; i++)
+		{
+			Engine.Run(0.4f);
+			Game.Key(KeyCode.E, 1);
+		}
+		Engine.Run(2);
+		Game.Touch("ButtonA", true, 1);
+		Assert.Same(wall, Active<EarthSpecialScript>().Single().transform.parent);
+		Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), wall.localScale);
 		Game.Stop();
 	}
 

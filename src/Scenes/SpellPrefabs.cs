@@ -9,7 +9,9 @@ public static class SpellPrefabs {
 	public static void Build(GameSettingsScript settings, GameObject holder) {
 		Ball(settings.iceBall);
 		GameObject explosion = Scenes.Prefab("iceBallExplosion", holder);
-		explosion.AddComponent<SphereCollider>().isTrigger = true;
+		SphereCollider area = explosion.AddComponent<SphereCollider>();
+		area.isTrigger = true;
+		area.radius = 5;
 		Scenes.Make("Particles", explosion).AddComponent<ParticleSystem>();
 		Scenes.Make("Particles2", explosion).AddComponent<ParticleSystem>();
 		IceBallExplosionScript ice = explosion.AddComponent<IceBallExplosionScript>();
