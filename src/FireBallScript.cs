@@ -34,6 +34,7 @@ public class FireBallScript : MonoBehaviour {
 	private TrailRenderer myTrail;
 	private float tmp_damage;
 	private float collider_radius;
+	private float save_radius;
 	private Transform sphere;
 
 	private ItemGeneratorScript item_bonus;
@@ -51,13 +52,14 @@ public class FireBallScript : MonoBehaviour {
 		myCollider = GetComponent<SphereCollider>();
 		save_damage = damage;
 		myTrail = transform.Find ("Trail").GetComponent<TrailRenderer>();
-		// Base splash radius is 5, and fire upgrade 8 makes it 6.5. A special shot doubles it in
-		// setReady.
+		// Base splash radius is 5, and fire upgrade 8 makes it 6.5; restart returns to it. A special
+		// shot doubles it in setReady.
 		collider_radius = 5;
 		if (settings.get_value_spells(8, GameSettingsScript.spells.fire))
 		{
 			collider_radius *= 1.3f;
 		}
+		save_radius = collider_radius;
 		sphere = transform.Find ("Sphere").transform;
 		particles_emitter = transform.Find ("particles_emitter").GetComponentsInChildren<ParticleSystem>();
 
@@ -164,7 +166,7 @@ public class FireBallScript : MonoBehaviour {
 			speed *= -1;
 		}
 		ready = false;
-		collider_radius = settings.get_value_spells(8, GameSettingsScript.spells.fire) ? 5 * 1.3f : 5;
+		collider_radius = save_radius;
 		special = false;
 		sphere.localScale = new Vector3 (1, 1, 1);
 		myTrail.enabled = true;
