@@ -105,7 +105,7 @@ public class AreaRubysScript : MonoBehaviour
         else if(quality == 2)
             new_color = Color.blue;
         else if (quality == 3)
-            new_color = new Color(1, 0, 1,1);
+            new_color = Color.magenta;
         else if (quality == 4)
             new_color = new Color(1, 0.5f, 0,1);
         for (int i = 0; i < item_stats.Length; i++)

@@ -93,7 +93,7 @@ public class EarthBallScript : MonoBehaviour
 
         //POOL WALL
         wall_pool = new GameObject[5];
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < wall_pool.Length; i++)
         {
             // The walls are reused round-robin, so a sixth kill takes the oldest wall even if it
             // is still active.

@@ -579,7 +579,7 @@ public class EnemyScript : MonoBehaviour {
 			restore_mana_script.restore_one(child_mana_stone.transform);
 			child_mana_stone.SetActive(false);
 			
-			if((int)value == 0)
+			if(value == StatsScript.Monsters.dirko)
 			{
 				stats.stats_set_value(StatsScript.Value.nbr_dirko_dead);
 				

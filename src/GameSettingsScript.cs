@@ -192,13 +192,13 @@ public class GameSettingsScript : MonoBehaviour {
         reset = PlayerPrefs.GetInt("reset", 1);
         DontDestroyOnLoad (this.transform.gameObject);
         price = new int[30];
-        for (int i = 0; i < 30; i++) {
+        for (int i = 0; i < price.Length; i++) {
             // Stat upgrade cost by current stat level, rising by 142 per step: level 0 costs 100,
             // level 1 costs 242, level 29 costs 4218.
             price[i] = 100 + (i * 142);
         }
         exp_req = new int[30];
-        for (int i = 0; i < 30; i++) {
+        for (int i = 0; i < exp_req.Length; i++) {
             // Experience needed to leave each level grows by 100: level 1 needs 100, level 2 needs
             // 200, level 30 needs 3000.
             exp_req[i] = 100 + 100 * i;

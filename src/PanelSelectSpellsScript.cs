@@ -192,15 +192,15 @@ public class PanelSelectSpellsScript : MonoBehaviour {
 				// Each branch tests both orders, so the ultimate depends only on the pair, not on
 				// which school was picked first. For example, rock with ice, either way round,
 				// shows ulti[6].
-				if(((int)spells_1 == 0 && spells_2 == GameSettingsScript.spells.ice) || (spells_1 == GameSettingsScript.spells.ice && (int)spells_2 == 0)){
+				if((spells_1 == GameSettingsScript.spells.fire && spells_2 == GameSettingsScript.spells.ice) || (spells_1 == GameSettingsScript.spells.ice && spells_2 == GameSettingsScript.spells.fire)){
 					ulti_label.text = spells_description.ulti[0];
-				}else if(((int)spells_1 == 0 && spells_2 == GameSettingsScript.spells.rock) || (spells_1 == GameSettingsScript.spells.rock && (int)spells_2 == 0)){
+				}else if((spells_1 == GameSettingsScript.spells.fire && spells_2 == GameSettingsScript.spells.rock) || (spells_1 == GameSettingsScript.spells.rock && spells_2 == GameSettingsScript.spells.fire)){
 					ulti_label.text = spells_description.ulti[2];
-				}else if(((int)spells_1 == 0 && spells_2 == GameSettingsScript.spells.energy) || (spells_1 == GameSettingsScript.spells.energy && (int)spells_2 == 0)){
+				}else if((spells_1 == GameSettingsScript.spells.fire && spells_2 == GameSettingsScript.spells.energy) || (spells_1 == GameSettingsScript.spells.energy && spells_2 == GameSettingsScript.spells.fire)){
 					ulti_label.text = spells_description.ulti[1];
-				}else if(((int)spells_1 == 0 && spells_2 == GameSettingsScript.spells.shadow) || (spells_1 == GameSettingsScript.spells.shadow && (int)spells_2 == 0)){
+				}else if((spells_1 == GameSettingsScript.spells.fire && spells_2 == GameSettingsScript.spells.shadow) || (spells_1 == GameSettingsScript.spells.shadow && spells_2 == GameSettingsScript.spells.fire)){
 					ulti_label.text = spells_description.ulti[4];
-				}else if(((int)spells_1 == 0 && spells_2 == GameSettingsScript.spells.light) || (spells_1 == GameSettingsScript.spells.light && (int)spells_2 == 0)){
+				}else if((spells_1 == GameSettingsScript.spells.fire && spells_2 == GameSettingsScript.spells.light) || (spells_1 == GameSettingsScript.spells.light && spells_2 == GameSettingsScript.spells.fire)){
 					ulti_label.text = spells_description.ulti[3];
 				}else if((spells_1 == GameSettingsScript.spells.rock && spells_2 == GameSettingsScript.spells.ice) || (spells_1 == GameSettingsScript.spells.ice && spells_2 == GameSettingsScript.spells.rock)){
 					ulti_label.text = spells_description.ulti[6];

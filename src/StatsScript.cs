@@ -90,7 +90,7 @@ public class StatsScript : MonoBehaviour
 		// Changing one without the others breaks the mapping in stats_get_value and
 		// stats_set_value.
 		combo = new int[15];
-		for(int i = 0; i < 15; i++)
+		for(int i = 0; i < combo.Length; i++)
 			combo[i] = PlayerPrefs.GetInt("combo_" + i, 0);
 		nbr_spell = PlayerPrefs.GetInt("nbr_spell", 0);
 		nbr_special = PlayerPrefs.GetInt("nbr_special", 0);

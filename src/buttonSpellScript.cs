@@ -182,7 +182,7 @@ public class buttonSpellScript : MonoBehaviour
 
 		// creation dynamique
 		pool_spell = new GameObject[20];
-		for(int i = 0; i < 20; i++)
+		for(int i = 0; i < pool_spell.Length; i++)
 		{
 			// Each ball is created inactive at the arm. fire and fire_special move it to the arm's
 			// current position and rotation when it is used.

@@ -50,7 +50,7 @@ public static partial class LevelScene {
 		end.loot_rubys = loot.AddComponent<AreaRubysScript>();
 		end.loot_rubys.item_img = new UISprite[] { Sprite("background", loot), Sprite("rubys", loot) };
 		end.loot_rubys.item_stats = new UILabel[5];
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < end.loot_rubys.item_stats.Length; i++) {
 			end.loot_rubys.item_stats[i] = Label("stat_" + (i + 1), loot, "");
 		}
 

@@ -29,7 +29,7 @@ public static partial class LevelScene {
 		PauseScript pause = panel.AddComponent<PauseScript>();
 		pause.label_tab = new UILabel[3];
 		pause.sprite_valid_tab = new UISprite[3];
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < pause.label_tab.Length; i++) {
 			pause.label_tab[i] = Label("pause_quest_" + (i + 1), panel, "");
 			pause.label_tab[i].transform.localPosition = new Vector3(0, -40 * i, 0);
 			pause.sprite_valid_tab[i] = Sprite("pause_valid_" + (i + 1), panel);

@@ -163,7 +163,7 @@ public static partial class LevelScene {
 		multi_hit.label_hit = Sprite("label_hit", multi);
 		multi_hit.sprite_nbr_hit = new UISprite[4];
 		multi_hit.tween_tab = new TweenScale[4];
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < multi_hit.sprite_nbr_hit.Length; i++) {
 			multi_hit.sprite_nbr_hit[i] = Sprite("hit_" + (i + 2), multi);
 			multi_hit.tween_tab[i] = multi_hit.sprite_nbr_hit[i].gameObject.AddComponent<TweenScale>();
 			multi_hit.tween_tab[i].from = new Vector3(2, 2, 1);

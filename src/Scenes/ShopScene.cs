@@ -11,7 +11,7 @@ public static partial class MenuScene {
 		PanelMerchantScript panel = go.AddComponent<PanelMerchantScript>();
 		panel.merchant_bag = new GameObject[8];
 		panel.player_bag = new GameObject[8];
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < panel.merchant_bag.Length; i++) {
 			panel.merchant_bag[i] = Slot("merchant_" + i, go, new Vector3(0.1f * i, 0.2f, 0), panel, i, false);
 			panel.player_bag[i] = Slot("bag_" + i, go, new Vector3(0.1f * i, -0.2f, 0), panel, i, true);
 		}
