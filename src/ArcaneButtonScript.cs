@@ -31,10 +31,9 @@ public class ArcaneButtonScript : MonoBehaviour {
         if(isPressed)
         {
             parent.aff_description(value);
-            // This hides every highlight before showing this button's one. Inside the loop the
-            // name refers to the loop variable; after it, it refers to this button's own field.
-            foreach (UISlicedSprite background in all_background)
-                background.enabled = false;
+            // This hides every highlight before showing this button's one.
+            foreach (UISlicedSprite other_background in all_background)
+                other_background.enabled = false;
             background.enabled = true;
         }
 

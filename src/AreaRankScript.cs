@@ -9,7 +9,7 @@ public class AreaRankScript : MonoBehaviour
     public UILabel rank_day;
     public UILabel rank_all;
     private int time_played_normal;
-    private int time_player_survival;
+    private int time_played_survival;
     private int friends = 0;
     private string addScoreURL = "http://scores.example//mana_defense_scr/add_score.php?";
     private string define_id_URL = "http://scores.example//mana_defense_scr/define_id.php?";
@@ -36,7 +36,7 @@ public class AreaRankScript : MonoBehaviour
         spell_2 = settings.int_value_spell()[1];
         nbr_play = settings.player_game;
         time_played_normal = settings.player_played_normal;
-        time_player_survival = settings.player_played_survival;
+        time_played_survival = settings.player_played_survival;
         player_level = settings.player_level;
     }
     void Start()
@@ -114,9 +114,9 @@ public class AreaRankScript : MonoBehaviour
     {
 
         // The hash uses the raw id, while the URL carries the escaped form.
-        string hash = getMd5Hash(id + name + player_level + spell_1 + spell_2 + time_played_normal + time_player_survival + nbr_play + friends + secretKey);
+        string hash = getMd5Hash(id + name + player_level + spell_1 + spell_2 + time_played_normal + time_played_survival + nbr_play + friends + secretKey);
 
-        string post_url = define_id_URL + "id=" + WWW.EscapeURL(id) + "&name=" + WWW.EscapeURL(name) + "&level=" + player_level + "&spell_1=" + spell_1 + "&spell_2=" + spell_2 + "&time_normal=" + time_played_normal + "&time_survival=" + time_player_survival + "&nbr_play=" + nbr_play + "&friends=" + friends + "&hash=" + hash;
+        string post_url = define_id_URL + "id=" + WWW.EscapeURL(id) + "&name=" + WWW.EscapeURL(name) + "&level=" + player_level + "&spell_1=" + spell_1 + "&spell_2=" + spell_2 + "&time_normal=" + time_played_normal + "&time_survival=" + time_played_survival + "&nbr_play=" + nbr_play + "&friends=" + friends + "&hash=" + hash;
 
         // Post the URL to the site and create a download object to get the result.
         WWW hs_post = new WWW(post_url);

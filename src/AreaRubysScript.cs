@@ -120,11 +120,11 @@ public class AreaRubysScript : MonoBehaviour
     /// </summary>
     private void define_item(UISprite image,string item)
     {
-        string type_item = parse_arobase(item)[2];
-        string img_item = parse_arobase(item)[4];
-        image.spriteName = "rubys_" + type_item + "_" + img_item; 
-        if(image.spriteName != "rubys_" + type_item + "_" + img_item)
-            image.spriteName =  "rubys_" + img_item + "_" + type_item;
+        string stat_1 = parse_arobase(item)[2];
+        string stat_2 = parse_arobase(item)[4];
+        image.spriteName = "rubys_" + stat_1 + "_" + stat_2; 
+        if(image.spriteName != "rubys_" + stat_1 + "_" + stat_2)
+            image.spriteName =  "rubys_" + stat_2 + "_" + stat_1;
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ public class BurnPlayerWallBossScript : MonoBehaviour {
 	private bool player_enter;
 	private bool can_damage = true;
 	
-	private LifeCharScript temp;
+	private LifeCharScript player;
 	
 	
 	// Use this for initialization
@@ -28,7 +28,7 @@ public class BurnPlayerWallBossScript : MonoBehaviour {
 	IEnumerator damage_player(){
 		can_damage = false;
 		
-		temp.hit (10, false, false);
+		player.hit (10, false, false);
 		
 		yield return new WaitForSeconds(0.1f);
 		can_damage = true;
@@ -37,7 +37,7 @@ public class BurnPlayerWallBossScript : MonoBehaviour {
 	void OnTriggerEnter(Collider c) {
 		if (c.GetComponent<LifeCharScript>()) {
 			
-			temp = c.GetComponent<LifeCharScript>();
+			player = c.GetComponent<LifeCharScript>();
 			player_enter = true;
 		}
 	}

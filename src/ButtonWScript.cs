@@ -53,8 +53,8 @@ public class ButtonWScript : MonoBehaviour {
 		
 		
 		
-		SpellsTexture2D run_texture = GameObject.Find("__SpellsTexture2D").GetComponent<SpellsTexture2D>();
-		GetComponent<GUITexture>().texture = run_texture.combo[settings.selected_combo];
+		SpellsTexture2D texture_spells = GameObject.Find("__SpellsTexture2D").GetComponent<SpellsTexture2D>();
+		GetComponent<GUITexture>().texture = texture_spells.combo[settings.selected_combo];
 		
 		combo = settings.selected_combo;
 	}

@@ -217,7 +217,7 @@ public class FireBallScript : MonoBehaviour {
 	private void explode_enemy (float l) {
 		// Centred on the fireball, not on the dead enemy. A kill here can set off another splash.
 		// damage_collider starts each enemy's burn.
-		Collider[] collider2 = Physics.OverlapSphere(transform.position, 5, 256); // 256 == enemy
+		Collider[] around = Physics.OverlapSphere(transform.position, 5, 256); // 256 == enemy
 		float dmg = damage;
 		if (l!=0){
 			dmg = damage;
@@ -225,7 +225,7 @@ public class FireBallScript : MonoBehaviour {
 		else{
 			dmg = damage/4;
 		}
-		foreach (Collider c in collider2){
+		foreach (Collider c in around){
 		damage_collider(c, dmg);
 		}
 	}

@@ -41,11 +41,11 @@ public class GroundBoltScript : MonoBehaviour
 
 		collider = Physics.OverlapSphere(transform.position, radius, 1 << 10);
 
-		foreach (Collider i in collider)
+		foreach (Collider c in collider)
 		{
-			if (i.GetComponent<LifeCharScript>())
+			if (c.GetComponent<LifeCharScript>())
 			{
-				i.GetComponent<LifeCharScript>().hit(damage, false, false);
+				c.GetComponent<LifeCharScript>().hit(damage, false, false);
 			}
 		}
 

@@ -19,7 +19,7 @@ public class IceBallExplosionScript : MonoBehaviour {
 	public int pos_effect = 0;
 
 	private ParticleSystem particles_emitter;
-	private ParticleSystem particles_emitte2;
+	private ParticleSystem particles_emitter2;
 
 	void  Awake () {
 		settings = GameObject.Find("__GameSettings").GetComponent<GameSettingsScript>();
@@ -38,7 +38,7 @@ public class IceBallExplosionScript : MonoBehaviour {
 			GetComponent<SphereCollider>().radius *= 1.3f;
 		}
 		particles_emitter = transform.Find ("Particles").GetComponent<ParticleSystem>();
-		particles_emitte2 = transform.Find ("Particles2").GetComponent<ParticleSystem>();
+		particles_emitter2 = transform.Find ("Particles2").GetComponent<ParticleSystem>();
 	}
 
 	void  Start () {
@@ -48,7 +48,7 @@ public class IceBallExplosionScript : MonoBehaviour {
 	public void explode () {
 		collider = Physics.OverlapSphere(transform.position, GetComponent<SphereCollider>().radius, 256); // 256 == enemy
 		particles_emitter.Play();
-		particles_emitte2.Play();
+		particles_emitter2.Play();
 
 		foreach (Collider c in collider){
 			damage_collider(c, damage);

@@ -116,7 +116,7 @@ public class ItemGeneratorScript : MonoBehaviour {
 
         if (item_equip < 0)
             return;
-        int length = int.Parse(parse_arobase(player_items[item_equip])[1]);
+        int quality = int.Parse(parse_arobase(player_items[item_equip])[1]);
 
         // The element pairs always sit at fields 2/3 and 4/5. The names compared are the enum
         // names written by generate_rubys.
@@ -158,7 +158,7 @@ public class ItemGeneratorScript : MonoBehaviour {
 
         //deuxieme robys
         //power 6
-        if (length >= 2)
+        if (quality >= 2)
         {
             if (parse_arobase(player_items[item_equip])[6] == "power")
                 value_equip_item[6] = int.Parse(parse_arobase(player_items[item_equip])[7]);
@@ -172,7 +172,7 @@ public class ItemGeneratorScript : MonoBehaviour {
                 value_equip_item[8] = int.Parse(parse_arobase(player_items[item_equip])[7]);
         }
 
-        if (length >= 3)
+        if (quality >= 3)
         {
             if (parse_arobase(player_items[item_equip])[8] == "power")
                 value_equip_item[6] = int.Parse(parse_arobase(player_items[item_equip])[9]);
@@ -186,7 +186,7 @@ public class ItemGeneratorScript : MonoBehaviour {
                 value_equip_item[8] = int.Parse(parse_arobase(player_items[item_equip])[9]);
         }
 
-        if (length >= 4)
+        if (quality >= 4)
         {
             if (parse_arobase(player_items[item_equip])[10] == "power")
                 value_equip_item[6] = int.Parse(parse_arobase(player_items[item_equip])[11]);
@@ -532,8 +532,8 @@ public class RubysScript
     private int value_4;
     private int value_5;
 
-    private int quality;
     private int level;
+    private int quality;
 
     public string rubys_title
     {
@@ -593,12 +593,12 @@ public class RubysScript
     }
     public int rubys_level
     {
-        get { return quality; }
-        set { this.quality = value; }
+        get { return level; }
+        set { this.level = value; }
     }
     public int rubys_quality 
     {
-        get { return level; }
-        set { this.level = value; }
+        get { return quality; }
+        set { this.quality = value; }
     }
 }

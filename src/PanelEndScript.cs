@@ -203,7 +203,7 @@ public class PanelEndScript : MonoBehaviour {
 		// × 20 = 40, and xp is 130.
 		rubys = (int)(rubys * xp_level / 20f);
 
-		quests_exp *= (int) ((xp_level) / 3);
+		quests_exp *= xp_level / 3;
 
 		xp = xp_level + rubys + quests_exp;
 		
@@ -218,12 +218,12 @@ public class PanelEndScript : MonoBehaviour {
 			if(settings.survival){
 				// Example: level 25 with level_survival 10 gives a divisor of 2. The divisor is
 				// never below 1, and a round lost at difficulty 0 counts as difficulty 1.
-				int tmp = settings.player_level/System.Math.Max(level_survival, 1);
-				if(tmp <= 0){
-					tmp = 1;
+				int divisor = settings.player_level/System.Math.Max(level_survival, 1);
+				if(divisor <= 0){
+					divisor = 1;
 				}
-				xp /= tmp;
-				gold /= tmp;
+				xp /= divisor;
+				gold /= divisor;
 			}
 			else{
 				xp /= 3;

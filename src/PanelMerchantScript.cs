@@ -232,40 +232,40 @@ public class PanelMerchantScript : MonoBehaviour {
 	/// </summary>
 	private void define_item(GameObject image, string item){
 		UISlicedSprite image_to_change = image.transform.FindChild("Button").FindChild("Background").GetComponent<UISlicedSprite>();
-		string tmp_1 = parse_arobase(item)[2];
-		string tmp_2 = parse_arobase(item)[4];
-		string tmp_3 = string.Empty;
-		if(tmp_1 == "fire"){
-			tmp_3 = "rubys_"+tmp_1+"_"+tmp_2;
+		string stat_1 = parse_arobase(item)[2];
+		string stat_2 = parse_arobase(item)[4];
+		string sprite_name = string.Empty;
+		if(stat_1 == "fire"){
+			sprite_name = "rubys_"+stat_1+"_"+stat_2;
 		}
-		else if(tmp_2 == "fire"){
-			tmp_3 = "rubys_"+tmp_2+"_"+tmp_1;
+		else if(stat_2 == "fire"){
+			sprite_name = "rubys_"+stat_2+"_"+stat_1;
 		}
-		else if(tmp_1 == "ice"){
-			tmp_3 = "rubys_"+tmp_1+"_"+tmp_2;
+		else if(stat_1 == "ice"){
+			sprite_name = "rubys_"+stat_1+"_"+stat_2;
 		}
-		else if(tmp_2 == "ice"){
-			tmp_3 = "rubys_"+tmp_2+"_"+tmp_1;
+		else if(stat_2 == "ice"){
+			sprite_name = "rubys_"+stat_2+"_"+stat_1;
 		}
-		else if(tmp_1 == "electricity"){
-			tmp_3 = "rubys_"+tmp_1+"_"+tmp_2;
+		else if(stat_1 == "electricity"){
+			sprite_name = "rubys_"+stat_1+"_"+stat_2;
 		}
-		else if(tmp_2 == "electricity"){
-			tmp_3 = "rubys_"+tmp_2+"_"+tmp_1;
+		else if(stat_2 == "electricity"){
+			sprite_name = "rubys_"+stat_2+"_"+stat_1;
 		}
-		else if(tmp_1 == "earth"){
-			tmp_3 = "rubys_"+tmp_1+"_"+tmp_2;
+		else if(stat_1 == "earth"){
+			sprite_name = "rubys_"+stat_1+"_"+stat_2;
 		}
-		else if(tmp_2 == "earth"){
-			tmp_3 = "rubys_"+tmp_2+"_"+tmp_1;
+		else if(stat_2 == "earth"){
+			sprite_name = "rubys_"+stat_2+"_"+stat_1;
 		}
-		else if(tmp_1 == "light"){
-			tmp_3 = "rubys_"+tmp_1+"_"+tmp_2;
+		else if(stat_1 == "light"){
+			sprite_name = "rubys_"+stat_1+"_"+stat_2;
 		}
-		else if(tmp_2 == "light"){
-			tmp_3 = "rubys_"+tmp_2+"_"+tmp_1;
+		else if(stat_2 == "light"){
+			sprite_name = "rubys_"+stat_2+"_"+stat_1;
 		}
-		image_to_change.spriteName = tmp_3;
+		image_to_change.spriteName = sprite_name;
 	}
 	private void define_background_color(GameObject image, string item){
 		UISlicedSprite image_to_change = image.transform.FindChild("Background_2").GetComponent<UISlicedSprite>();
@@ -292,13 +292,13 @@ public class PanelMerchantScript : MonoBehaviour {
 		}
 		
 		string[] read_txt = new string[count+1];
-		int tmp_2 = 0;
+		int j = 0;
 		for(int i = 0; i < web_text.Length; i++){
 			if(web_text[i] != '@'){
-				read_txt[tmp_2] += web_text[i];
+				read_txt[j] += web_text[i];
 			}
 			else{
-				tmp_2 ++;
+				j ++;
 			}
 		}
 		return read_txt;

@@ -30,21 +30,21 @@ public class PanelSelectSpellsScript : MonoBehaviour {
 		// it without a new pick.
 		active = 2;
 		make_tree_at_start();
-		UISlicedSprite[] ret = new UISlicedSprite[4];
+		UISlicedSprite[] backgrounds = new UISlicedSprite[4];
 		UILabel[] label = new UILabel[4];
-		ret[0] = transform.Find("Button_energy").transform.Find("Background").GetComponent<UISlicedSprite>();
-		ret[1] = transform.Find("Button_rock").transform.Find("Background").GetComponent<UISlicedSprite>();
-		ret[2] = transform.Find("Button_light").transform.Find("Background").GetComponent<UISlicedSprite>();
-		ret[3] = transform.Find("Button_shadow").transform.Find("Background").GetComponent<UISlicedSprite>();
+		backgrounds[0] = transform.Find("Button_energy").transform.Find("Background").GetComponent<UISlicedSprite>();
+		backgrounds[1] = transform.Find("Button_rock").transform.Find("Background").GetComponent<UISlicedSprite>();
+		backgrounds[2] = transform.Find("Button_light").transform.Find("Background").GetComponent<UISlicedSprite>();
+		backgrounds[3] = transform.Find("Button_shadow").transform.Find("Background").GetComponent<UISlicedSprite>();
 		label[0] = transform.Find("Button_energy").transform.Find("level_req").GetComponent<UILabel>();
 		label[1] = transform.Find("Button_rock").transform.Find("level_req").GetComponent<UILabel>();
 		label[2] = transform.Find("Button_light").transform.Find("level_req").GetComponent<UILabel>();
 		label[3] = transform.Find("Button_shadow").transform.Find("level_req").GetComponent<UILabel>();
-		// Entry i of ret is school i+2, since verif_level numbers schools 0 to 5 and the first two
+		// Entry i of backgrounds is school i+2, since verif_level numbers schools 0 to 5 and the first two
 		// unlock at any level above 0. Locked buttons turn black and show their level requirement.
-		for(int i = 0; i < ret.Length;i++){
+		for(int i = 0; i < backgrounds.Length;i++){
 			if(verif_level(i+2) == false){
-				ret[i].color = Color.black;
+				backgrounds[i].color = Color.black;
 				label[i].enabled = true;
 			}
 		}

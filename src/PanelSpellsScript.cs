@@ -132,7 +132,7 @@ public class PanelSpellsScript : MonoBehaviour {
 		GameObject.Find("label_description").GetComponent<UILabel>().text=string.Empty;
 		// Kept only if spell matches none of the cases below.
 		string prefix="fire_button";
-		UISlicedSprite[] tab_test=transform.Find("tree").GetComponentsInChildren<UISlicedSprite>();
+		UISlicedSprite[] tree_sprites=transform.Find("tree").GetComponentsInChildren<UISlicedSprite>();
 		UISlicedSprite[] tab_req=new UISlicedSprite[10];
 		UILabel[] tab_label_level_req=new UILabel[10];
 
@@ -196,9 +196,9 @@ public class PanelSpellsScript : MonoBehaviour {
 		}
 		// Clears every highlight first so nodes from the previously shown spell do not stay lit.
 		// The saved choices are then re-applied.
-		foreach(UISlicedSprite tab_ in tab_test){
-			if(tab_.name=="active"){
-				tab_.GetComponent<UISlicedSprite>().enabled=false;
+		foreach(UISlicedSprite sprite in tree_sprites){
+			if(sprite.name=="active"){
+				sprite.GetComponent<UISlicedSprite>().enabled=false;
 			}
 		}
 		for(int i=0;i<10;i++){

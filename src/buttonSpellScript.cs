@@ -27,7 +27,7 @@ public class buttonSpellScript : MonoBehaviour
 
 	private buttonSpellScript other_button; 
 
-	private int save_pos_touch = -1;
+	private int save_finger_id = -1;
 
 	private bool can_load = true;
 
@@ -186,7 +186,7 @@ public class buttonSpellScript : MonoBehaviour
 		{
 			// Each ball is created inactive at the arm. fire and fire_special move it to the arm's
 			// current position and rotation when it is used.
-			pool_spell[i] = Instantiate(spell, new Vector3(arm.transform.position.x, arm.transform.position.y, arm.transform.position.z), Quaternion.identity) as GameObject;
+			pool_spell[i] = Instantiate(spell, arm.transform.position, Quaternion.identity) as GameObject;
 				pool_spell[i].SetActive(false);
 		}
 	}
@@ -228,7 +228,7 @@ public class buttonSpellScript : MonoBehaviour
 						{
 							// The finger, not its place in this frame's touch list, which shifts
 							// when another finger lifts.
-							save_pos_touch = t.fingerId;
+							save_finger_id = t.fingerId;
 
 							guiTexture.color = over_color;
 						}
@@ -239,7 +239,7 @@ public class buttonSpellScript : MonoBehaviour
 						// A stationary touch that has left the button, by the finger recorded
 						// above, releases the special shot. The shot costs 15 mana, while a normal
 						// cast is checked with 0.
-						if(!GetComponent<GUITexture>().HitTest (t.position) && save_pos_touch == t.fingerId)
+						if(!GetComponent<GUITexture>().HitTest (t.position) && save_finger_id == t.fingerId)
 						{
 							if(life_mana.mana_available(15) == true)
 							{
@@ -249,14 +249,14 @@ public class buttonSpellScript : MonoBehaviour
 								StartCoroutine(fire_special());
 
 								GetComponent<GUITexture>().color = normal_color;
-								save_pos_touch = -1;
+								save_finger_id = -1;
 
 								charge = false;
 							}
 							else
 							{
 								GetComponent<GUITexture>().color = normal_color;
-								save_pos_touch = -1;
+								save_finger_id = -1;
 
 								charge = false;
 							}
@@ -417,7 +417,7 @@ public class buttonSpellScript : MonoBehaviour
 								// the button re-enters this branch every frame. canFire then
 								// limits it to one cast per fireRate.
 								charge = false;
-								save_pos_touch = -1;
+								save_finger_id = -1;
 							}
 						}
 					}
@@ -606,14 +606,14 @@ public class buttonSpellScript : MonoBehaviour
 
 				load_value.sliderValue = 0;
 
-				save_pos_touch = -1;
+				save_finger_id = -1;
 				charge = false;
 			}else
 			{
 				if(Input.GetKeyUp(KeyCode.E))
 				{
 					charge = false;
-					save_pos_touch = -1;
+					save_finger_id = -1;
 				}
 			}
 		}
@@ -737,7 +737,7 @@ public class buttonSpellScript : MonoBehaviour
 				Camera.mainCamera.GetComponentInChildren<CritScript>().change_state();
 			}
 			
-			float an;
+			float ball_load;
 			load = 0; // init avant force, on ne modifie plus la force de la boule
 			// Both the stored load and the on-screen slider are reset, so the next charge starts
 			// from zero.
@@ -746,37 +746,37 @@ public class buttonSpellScript : MonoBehaviour
 
 			if(projectile.GetComponent<FireBallScript>())
 			{
-				an = projectile.GetComponentInChildren<FireBallScript>().load;
+				ball_load = projectile.GetComponentInChildren<FireBallScript>().load;
 			}
 			else
 			{
 				if(projectile.GetComponent<IceBallScript>())
 				{
-					an = projectile.GetComponentInChildren<IceBallScript>().size;
+					ball_load = projectile.GetComponentInChildren<IceBallScript>().size;
 				}
 				else
 				{
 					if(projectile.GetComponent<EnergyBallScript>())
 					{
-						an = projectile.GetComponentInChildren<EnergyBallScript>().load;
+						ball_load = projectile.GetComponentInChildren<EnergyBallScript>().load;
 					}
 					else
 					{
 						if(projectile.GetComponent<EarthBallScript>())
 						{
-							an = projectile.GetComponentInChildren<EarthBallScript>().load;
+							ball_load = projectile.GetComponentInChildren<EarthBallScript>().load;
 						}
 						else
 						{
 							if(projectile.GetComponent<ShadowBallScript>())
 							{
-								an = projectile.GetComponentInChildren<ShadowBallScript>().load;
+								ball_load = projectile.GetComponentInChildren<ShadowBallScript>().load;
 							}
 							else
 							{
 								if(projectile.GetComponent<LightBallScript>())
 								{
-									an = projectile.GetComponentInChildren<LightBallScript>().size;
+									ball_load = projectile.GetComponentInChildren<LightBallScript>().size;
 								}
 							}
 						}
