@@ -22,20 +22,12 @@ public class BossTests
 
 	static string Life() { return Game.Find<UILabel>("label_life").text; }
 
-	static void Hold(KeyCode key, int frames)
-	{
-		Input.hostKeys.Add(key);
-		for (int i = 0; i < frames; i++) Engine.Step();
-		Input.hostKeys.Remove(key);
-		Engine.Step();
-	}
-
 	[Fact]
 	public void OnWave15TheBossFacesThePlayerWhoCirclesItAndCastingItDownWinsTheRound()
 	{
 		BossProjectilesScript boss = StartWave(15);
 		Transform player = GameObject.Find("Player").transform;
-		Hold(KeyCode.LeftArrow, 30);
+		Game.Key(KeyCode.LeftArrow, 30);
 		// 20 degrees a second around the boss, to the player's left, at the same distance.
 		Vector3 gap = player.position - boss.transform.position;
 		Assert.Equal(50, gap.magnitude, 1);
@@ -47,8 +39,8 @@ public class BossTests
 		PortalScript portal = Game.Find<PortalScript>("Portal");
 		while (!portal.end_of_wave && Time.time < 120)
 		{
-			Hold(KeyCode.E, 1);
-			Hold(KeyCode.LeftArrow, 10);
+			Game.Key(KeyCode.E, 1);
+			Game.Key(KeyCode.LeftArrow, 10);
 		}
 		Assert.NotEqual("100/100", Life());
 		Assert.NotEqual("0/100", Life());
@@ -96,13 +88,13 @@ public class BossTests
 		Engine.Run(0.4f);
 		Assert.Equal("50/100", Life());
 		// Out of it, and the bolts shot where the player stands miss him while he moves.
-		Hold(KeyCode.LeftArrow, 150);
+		Game.Key(KeyCode.LeftArrow, 150);
 		Assert.Equal("50/100", Life());
 		// Two a second, spread a little: some hit him standing still.
 		for (int i = 0; i < 150 && Life() == "50/100"; i++) Engine.Step();
 		Assert.Equal("40/100", Life());
 		// The phase ends 15 s after it began, and takes its wall away.
-		Hold(KeyCode.LeftArrow, (int)((23.8f - Time.time + start) * 30));
+		Game.Key(KeyCode.LeftArrow, (int)((23.8f - Time.time + start) * 30));
 		Assert.Equal("40/100", Life());
 		Assert.Equal(BossProjectilesScript.state.block, boss.curr_state);
 		Engine.Run(0.5f);

@@ -36,14 +36,6 @@ public class MenuTests
 		Engine.Run(1);
 	}
 
-	static void Escape()
-	{
-		Input.hostKeys.Add(KeyCode.Escape);
-		Engine.Step();
-		Input.hostKeys.Remove(KeyCode.Escape);
-		Engine.Step();
-	}
-
 	static bool Shown(string path) { return GameObject.Find(path) != null; }
 	static bool Lit(string path) { return Game.Find<UISlicedSprite>(path + "/active").enabled; }
 	static float X(string path) { return GameObject.Find(path).transform.position.x; }
@@ -67,7 +59,7 @@ public class MenuTests
 		Assert.True(Shown("menu_wave"));
 		Engine.Run(0.7f);
 		Assert.False(decor.activeSelf);
-		Escape();
+		Game.Key(KeyCode.Escape);
 		Assert.True(Shown("menu_mode"));
 		Assert.True(decor.activeSelf);
 
@@ -80,14 +72,14 @@ public class MenuTests
 		Game.Press("Button_map_2");
 		Assert.True(Shown("menu_wave"));
 		Assert.Equal(2, Settings.map_survival);
-		Escape();
+		Game.Key(KeyCode.Escape);
 		Assert.True(Shown("menu_map"));
-		Escape();
+		Game.Key(KeyCode.Escape);
 		Assert.True(Shown("menu_mode"));
 		Assert.False(Settings.survival);
-		Escape();
+		Game.Key(KeyCode.Escape);
 		Assert.True(Shown("menu_play"));
-		Escape();
+		Game.Key(KeyCode.Escape);
 		Assert.True(Shown("leave_panel"));
 		Game.Press("Button_leave");
 		Assert.True(Engine.quitRequested);

@@ -5,7 +5,7 @@ using UnityEngine;
 /// The menu's objects in the "interface" scene: MASTER_menu with its four panels (play, mode, wave,
 /// map) and the leave prompt, the decor, and on the wave panel the tabs with the panels they slide
 /// in: the character and stats, the spell schools, the spell tree, the arcanes and the shop panels
-/// (ShopScene.cs: the gem merchant, the in-app shop, the friends).
+/// (MenuShop.cs: the gem merchant, the in-app shop, the friends).
 /// </summary>
 public static partial class MenuScene {
 	public static void Build() {
